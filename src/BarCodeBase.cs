@@ -1,0 +1,365 @@
+using System;
+using System.Drawing;
+namespace JalvoRia.VBReport.BarCode
+{
+    internal class BarCodeBase
+    {
+        /// <summary>
+        /// Constructor
+        /// </summary>
+        /// <param name="barCodeProp">BarCodeProperty</param>
+        public BarCodeBase(BarCodeProperties barCodeProp)
+        {
+            this.barCodeProp = barCodeProp;
+            // This is the default caption height, 2.4 mm at 100% zoom, scaled by zoom.
+            this.charHeight = 2.4d * barCodeProp.Zoom / 100d;
+        }
+        /// <summary>
+        /// Gets/Sets the barcode string length
+        /// </summary>
+        public int Length
+        {
+            get { return length; }
+            set { this.length = value; }
+        }
+
+        /// <summary>
+        /// Gets the error number
+        /// </summary>
+        public ErrorNo ErrorNo
+        {
+            get { return errorNo; }
+        }
+        #region コンストラクタ
+        /// <summary>
+        /// プロパティの初期化
+        /// </summary>
+        protected BarCodeProperties barCodeProp;
+        /// <summary>
+        /// バーコードの各領域の設定
+        /// </summary>
+        protected BarCodeSizeD barCodeSize = new BarCodeSizeD();
+        /// <summary>
+        /// バーコードの縞模様のパターンを格納する変数
+        /// </summary>
+        protected byte[] barCodePattern;
+        /// <summary>
+        /// 文字列の長さを保存する変数
+        /// </summary>
+        protected int length;
+        /// <summary>
+        /// 縞模様のパターン数を保存する変数
+        /// </summary>
+        protected int patternSize;
+        /// <summary>
+        /// バーコードのチェック文字を保存する変数
+        /// </summary>
+        protected char checkChar;
+        /// <summary>
+        /// バーコードの文字の高さを設定する変数
+        /// </summary>
+        protected double charHeight = 0;
+        /// <summary>
+        /// バーコードでエラーが発生した際、エラー番号を格納する変数
+        /// </summary>
+        protected ErrorNo errorNo;
+        /// <summary>
+        /// Matrix コード(QR/DataMatrix)で使用するパターン配列
+        /// 生成後Matrix展開されるまでの間保持する
+        /// </summary>
+        protected BarCodeSize matrixPatternSize;
+
+        protected BarCodeGraphics barCodeGraphics;
+
+        protected const Byte ELEMENT_SPACE = 0;						// スペースパターン
+        protected const Byte ELEMENT_BAR = 1;						// バーパターン
+        protected const Byte ELEMENT_LONGBAR = 2;					// ロングバーパターン
+        protected const Byte ELEMENT_WIDESPACE = 3;					// ワイドスペースパターン
+        protected const Byte ELEMENT_WIDEBAR = 4;					// ワイドバーパターン
+        protected const Byte ELEMENT_GAP = 5;						// ギャップパターン
+        protected const int ERROR_INVALIDRANGE = -1;				// レンジエラー
+        protected const int ERROR_NOERROR = 0;						// エラーなし
+        protected const int ERROR_TYPE = 101;						// バーコードタイプエラー
+        protected const int ERROR_CHECKPATTERN = 116;				// チェックパターンエラー
+        protected const int ERROR_CODESET = 117;					// コードセットエラー
+        protected const int ERROR_SETVALUE = 118;					// 値設定エラー
+        protected const int ERROR_CHECKDIGIT = 119;					// チェックディジットエラー
+
+        #endregion
+
+        #region プライベート変数
+
+        /// <summary>
+        /// バーコードで表現測定の文字列を格納する変数
+        /// </summary>
+        protected String barCodeString = "";
+        protected String internalString = "";
+        #endregion
+
+        #region パブリック
+        /// <summary>
+        /// バー幅を計算する
+        /// </summary>
+        protected internal virtual void CalcBarWidth()
+        {
+        }
+
+        /// <summary>
+        /// 比率を計算する
+        /// </summary>
+        /// <param name="zoom">Zoom value</param>
+        /// <param name="isZoom">True, if zoom</param>
+        protected internal virtual void CalcZoom(int zoom, Boolean isZoom)
+        {
+            // 拡大縮小率
+            barCodeProp.Zoom = zoom;
+
+            // 標準サイズは 0.33mm
+            double BARWIDTH = ((double)0.33);
+            // Out-of-range zoom is clamped to 50 to 200 and an error is recorded. Values above 120
+            // set 200 only inside this out-of-range branch, so they only ever apply above 200.
+            if (zoom < 50 || zoom > 200)
+            {
+                if (isZoom)
+                    errorNo = ErrorNo.ZoomRange;
+                else
+                    errorNo = ErrorNo.MultiscaleRange;
+                if (zoom < 50)
+                    barCodeProp.Zoom = 50;
+                if (zoom > 120)
+                    barCodeProp.Zoom = 200;
+            }
+
+            if (barCodeProp.Unit == Unit.Pixel)
+            {
+                double xPitch = barCodeProp.DpiX;
+                if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
+                    xPitch = barCodeProp.DpiY;
+                double barWidth = BARWIDTH * (double)barCodeProp.Zoom / 100d;				// バー幅を求める
+                // In pixel units the bar width is snapped to whole dots, at least one. For
+                // example, 0.33 mm at 300 dpi is 3.9 dots, which becomes 3.
+                int nDot = (int)(barWidth / (25.4 / xPitch));						// 標準サイズのバー幅をドットに変換
+                if (nDot == 0)
+                    nDot++;
+
+                barWidth = nDot * (25.4 / xPitch);							// ドットを標準サイズのバー幅に戻す
+                // Zoom is recomputed from the snapped width and rounded up by 0.9. For example, 3
+                // dots at 300 dpi is 0.254 mm, which gives a zoom of 77.
+                barCodeProp.Zoom = (int)(100d * barWidth / BARWIDTH + 0.9);			// 拡大率換算
+            }
+
+            // This derives Point from Zoom / 10.
+            barCodeProp.Point = barCodeProp.Zoom / 10d;                                  // バーの太さを1～20に換算
+        }
+        /// <summary>
+        /// 1ドットが実寸法で何ｍｍになるか計算する
+        /// </summary>
+        /// <returns>BarCodeSizeF</returns>
+        protected internal virtual BarCodeSizeD GetScaleSize()
+        {
+            // Whole dots per bar times the pattern count, turned back into millimetres.
+            double w = System.Convert.ToInt32(0.33 * barCodeProp.Zoom / 100 * barCodeProp.DpiX / 25.4) * (double)patternSize * 25.4 / barCodeProp.DpiX;
+            double h;
+
+            // sizeを決める場合
+            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
+            {
+                h = barCodeSize.Width;
+            }
+            else
+            {
+                h = barCodeSize.Height;
+            }
+            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
+            {
+                double temp = w;
+                w = h;
+                h = temp;
+            }
+            return new BarCodeSizeD(w, h);
+
+        }
+        /// <summary>
+        /// バーコードのサイズを計算する
+        /// </summary>
+        /// <returns>true:計算できた</returns>
+        protected internal virtual Boolean CalcBarCodeSize()
+        {
+            if (patternSize == 0 && barCodeSize.Width == 0)
+            {
+                this.barCodeSize = new BarCodeSizeD(ConvertUnits.InternalConvertUnit(Unit.Pixel, Unit.Millimeter, 200, barCodeProp.DpiX),
+                    ConvertUnits.InternalConvertUnit(Unit.Pixel, Unit.Millimeter, 100, barCodeProp.DpiY));
+                return false;
+            }
+            if (barCodeProp.BarWidth != 0)
+            {
+                CalcBarWidth();
+            }
+            double dpiX = barCodeProp.DpiX;
+            double dpiY = barCodeProp.DpiY;
+            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
+            {
+                dpiX = barCodeProp.DpiY;
+                dpiY = barCodeProp.DpiX;
+            }
+
+            double charHeight = barCodeProp.InternalCharSize;
+            if (charHeight > 0d && charHeight < 0.352778)
+                charHeight = 0.352778;
+            this.charHeight = (charHeight > 0) ? charHeight : (2.4d * barCodeProp.Zoom / 100d);
+            barCodeProp.Font = new Font(barCodeProp.Font.Name,
+                (float)ConvertUnits.InternalConvertUnit(Unit.Millimeter, Unit.Point,
+                this.charHeight, dpiY), barCodeProp.Font.Style);
+
+            // 文字サイズの算出(文字のサイズは180度回転して計算する)
+            double charSize = ConvertUnits.InternalConvertUnit(Unit.Point, Unit.Millimeter,
+                (double)barCodeProp.Font.Size, dpiY);
+            double size = ConvertUnits.ConvertFromFontSize(barCodeProp.Font);
+            double autoCharHeight = charSize * size;
+
+            double horz = 0.33 * barCodeProp.Zoom / 100d;
+            // The default height is 22.86 mm at 100% zoom, scaled by zoom.
+            double height = barCodeProp.BarHeight != 0d ? barCodeProp.InternalBarHeight : (22.86 * (double)barCodeProp.Zoom / 100d);
+            if (barCodeProp.ShowMessage)
+            {
+                height += autoCharHeight + 0.3 * barCodeProp.Zoom / 100d;
+            }
+            double width;
+            width = patternSize * horz;
+            double sw = width;
+            double sh = height;
+            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
+            {
+                double temp = sw;
+                sw = sh;
+                sh = temp;
+            }
+            this.barCodeSize = new BarCodeSizeD(sw, sh);
+            barCodeProp.BarCodeSize = this.barCodeSize;
+            return true;
+        }
+        /// <summary>
+        /// バーコードを描く。
+        /// </summary>
+        /// <param name="g">コンテキスト</param>
+        /// <param name="display">表示モード</param>
+        internal virtual void Draw(BarCodeGraphics g, Boolean display)
+        {
+            double dpiX = barCodeProp.DpiX;
+            double dpiY = barCodeProp.DpiY;
+            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
+            {
+                dpiX = barCodeProp.DpiY;
+                dpiY = barCodeProp.DpiX;
+            }
+            Unit unit = Unit.Pixel;
+            if (display || Unit.Pixel != barCodeProp.Unit)
+            {
+                // The size is stored in millimetres, so drawing in millimetres uses the device dpi
+                // for any conversion.
+                g.PageUnit = GraphicsUnit.Millimeter;
+                dpiX = g.DpiX;
+                dpiY = g.DpiY;
+                unit = Unit.Millimeter;
+            }
+
+
+            System.Drawing.Drawing2D.Matrix myMatrix = new System.Drawing.Drawing2D.Matrix();
+            float angle = 0;
+            double width = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, barCodeSize.Width, dpiX);
+            double height = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, barCodeSize.Height, dpiY);
+            double horz = 0;
+            double vert = 0;
+            double printX = ConvertUnits.InternalConvertUnit(barCodeProp.Unit, unit, barCodeProp.PrintPositionX, dpiX);
+            double printY = ConvertUnits.InternalConvertUnit(barCodeProp.Unit, unit, barCodeProp.PrintPositionY, dpiY);
+            switch (barCodeProp.Rotate)
+            {
+                case Rotate.Rotate90:
+                    angle = RotateValue90;
+                    width = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, barCodeSize.Height, dpiX);
+                    height = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, barCodeSize.Width, dpiY);
+                    // A 90 or 270 degree rotation about the centre shifts the box by half the
+                    // width-height difference. This translation puts its corner back at the print
+                    // position.
+                    horz = height - width;
+                    vert = width - height;
+                    break;
+                case Rotate.Rotate180:
+                    angle = RotateValue180;
+                    break;
+                case Rotate.Rotate270:
+                    angle = RotateValue270;
+                    width = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, barCodeSize.Height, dpiX);
+                    height = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, barCodeSize.Width, dpiY);
+                    horz = height - width;
+                    vert = width - height;
+                    break;
+                default:
+                    break;
+            }
+            // The rotation is applied about the unrotated centre before the print offset, so that
+            // order must hold.
+            myMatrix.RotateAt(angle, new System.Drawing.PointF((float)(width / 2), (float)(height / 2)), System.Drawing.Drawing2D.MatrixOrder.Append);
+            myMatrix.Translate((float)(horz / 2 + printX), (float)(vert / 2 + printY), System.Drawing.Drawing2D.MatrixOrder.Append);
+            g.Transform = myMatrix;
+            // Angle is kept on g for later calls such as DrawString.
+            g.Angle = angle;
+        }
+        #endregion
+
+        #region プライベート
+
+        protected void FillRectangle(BarCodeGraphics g, double sx, double sy, double ex, double ey, Unit unit, double dpiX, double dpiY)
+        {
+            // 1ドットバーコード以外はワイドバー・ワイドスペースを補正
+            Boolean blackRatioEnable = true;
+            switch (barCodeProp.Type)
+            {
+                case BarCodeType.QUAD:
+                case BarCodeType.QR:
+                case BarCodeType.DataMatrix:
+                case BarCodeType.CodeOneDMatrix:
+                case BarCodeType.PortableDataFile417:
+                    blackRatioEnable = false;
+                    break;
+                default:
+                    break;
+            }
+            // Black ratio widens or narrows each bar about its centre. It applies only to linear
+            // codes drawn in millimetres.
+            if (blackRatioEnable && unit == Unit.Millimeter && barCodeProp.BlackRatio != 100)
+            {
+                // 指定BLACK RATIO
+                double sub = ex * (barCodeProp.BlackRatio - 100) / 100;
+                double halfSub = (sub / 2.0);
+                sub = (halfSub - sub);
+                sx += sub;
+                ex += halfSub;
+            }
+
+            RectangleF rect = new RectangleF((float)sx, (float)sy, (float)ex, (float)ey);
+            g.FillRectangle(barCodeProp.BarColorBrush, rect);
+        }
+
+        protected void DrawString(BarCodeGraphics g, double sx, double sy, String s, int len, Unit unit, double dpiX, double dpiY, double fontSize)
+        {
+            PointF point = new PointF((float)sx, (float)sy);
+            // fontSize is in pixels and is converted with the graphics' own vertical dpi. The font
+            // is disposed after each character.
+            Font font = new Font(barCodeProp.Font.Name, (float)ConvertUnits.InternalConvertUnit(Unit.Pixel, Unit.Point, fontSize, g.DpiY), barCodeProp.Font.Style);
+            g.TextRenderingHint = this.barCodeProp.TextRenderingHint;
+            g.DrawString(s, font, barCodeProp.BarColorBrush, point);
+            font.Dispose();
+            font = null;
+        }
+
+        protected void DrawDemoString(BarCodeGraphics g, double sx, double sy, Boolean display)
+        {
+        }
+        #endregion
+        protected const int RotateValue90 = 90;
+        protected const int RotateValue180 = 180;
+        protected const int RotateValue270 = 270;
+    }
+
+}
