@@ -58,6 +58,7 @@ namespace JalvoRia.VBReport.BarCode
 		{
 			switch (graphicsMode)
 			{
+				case GraphicsMode.emf:
 				case GraphicsMode.Graphics:
 					graphics.FillRectangle(brush, rc);
 					break;
@@ -77,6 +78,7 @@ namespace JalvoRia.VBReport.BarCode
 		{
 			switch (graphicsMode)
 			{
+				case GraphicsMode.emf:
 				case GraphicsMode.Graphics:
 					graphics.FillRectangle(brush, sx, sy, ex, ey);
 					break;
@@ -94,6 +96,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				switch (graphicsMode)
 				{
+					case GraphicsMode.emf:
 					case GraphicsMode.Graphics:
 						graphics.TextRenderingHint	= value;
 						break;
@@ -112,6 +115,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				switch (graphicsMode)
 				{
+					case GraphicsMode.emf:
 					case GraphicsMode.Graphics:
 						return graphics.Transform;
 					case GraphicsMode.SVG:
@@ -126,6 +130,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				switch (graphicsMode)
 				{
+					case GraphicsMode.emf:
 					case GraphicsMode.Graphics:
 						graphics.Transform	= value;
 						break;
@@ -161,6 +166,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				switch (graphicsMode)
 				{
+					case GraphicsMode.emf:
 					case GraphicsMode.Graphics:
 						return graphics.PageUnit;
 					case GraphicsMode.SVG:
@@ -174,6 +180,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				switch (graphicsMode)
 				{
+					case GraphicsMode.emf:
 					case GraphicsMode.Graphics:
 						graphics.PageUnit	= value;
 						break;
@@ -192,6 +199,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				switch (graphicsMode)
 				{
+					case GraphicsMode.emf:
 					case GraphicsMode.Graphics:
 						return graphics.DpiX;
 					case GraphicsMode.SVG:
@@ -208,6 +216,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				switch (graphicsMode)
 				{
+					case GraphicsMode.emf:
 					case GraphicsMode.Graphics:
 						return graphics.DpiY;
 					case GraphicsMode.SVG:
@@ -222,6 +231,7 @@ namespace JalvoRia.VBReport.BarCode
 		{
 			switch (graphicsMode)
 			{
+				case GraphicsMode.emf:
 				case GraphicsMode.Graphics:
 					graphics.DrawString(s, font, brush, pt);
 					break;

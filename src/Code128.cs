@@ -1,0 +1,11 @@
+namespace JalvoRia.VBReport.BarCode
+{
+    internal class Code128 : BarCodeBase
+    {
+        public Code128(BarCodeProperties barCodeProp)
+            : base(barCodeProp)
+        {
+        }
+        public string Value { get; set; }
+    }
+}
