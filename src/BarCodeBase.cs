@@ -356,6 +356,70 @@ namespace JalvoRia.VBReport.BarCode
         protected void DrawDemoString(BarCodeGraphics g, double sx, double sy, Boolean display)
         {
         }
+
+        /// <summary>
+        /// 描画の単位を決める。画面表示とピクセル以外の単位はミリメートル、それ以外はピクセルで描く。
+        /// </summary>
+        /// <param name="g">描画域</param>
+        /// <param name="display">表示モード</param>
+        /// <param name="dpiX">描画に使う X 方向の解像度</param>
+        /// <param name="dpiY">描画に使う Y 方向の解像度</param>
+        /// <returns>描画の単位</returns>
+        protected Unit DrawUnit(BarCodeGraphics g, Boolean display, out double dpiX, out double dpiY)
+        {
+            dpiX = barCodeProp.DpiX;
+            dpiY = barCodeProp.DpiY;
+            g.PageUnit = GraphicsUnit.Pixel;
+            if (display || barCodeProp.Unit != Unit.Pixel)
+            {
+                g.PageUnit = GraphicsUnit.Millimeter;
+                dpiX = g.DpiX;
+                dpiY = g.DpiY;
+                return Unit.Millimeter;
+            }
+            return Unit.Pixel;
+        }
+
+        /// <summary>
+        /// シンボル全体 (回転前) を背景色で塗る。
+        /// </summary>
+        protected void FillBackground(BarCodeGraphics g, Unit unit, double dpiX, double dpiY)
+        {
+            double width = barCodeSize.Width;
+            double height = barCodeSize.Height;
+            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
+            {
+                width = barCodeSize.Height;
+                height = barCodeSize.Width;
+            }
+            g.FillRectangle(barCodeProp.BackColorBrush, 0, 0,
+                (float)ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, width, dpiX, false),
+                (float)ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, height, dpiY, false));
+        }
+
+        /// <summary>
+        /// モジュール単位のパターン (Space、Bar、LongBar) を、続くバーをまとめて描く。
+        /// </summary>
+        /// <param name="g">描画域</param>
+        /// <param name="w">モジュール幅</param>
+        /// <param name="barHeight">バーの高さ</param>
+        /// <param name="longBarHeight">ロングバーの高さ</param>
+        protected void DrawModules(BarCodeGraphics g, double w, double barHeight, double longBarHeight, Unit unit, double dpiX, double dpiY)
+        {
+            int i = 0;
+            while (i < patternSize)
+            {
+                byte element = barCodePattern[i];
+                int start = i;
+                while (i < patternSize && barCodePattern[i] == element)
+                    i++;
+                if (element != (byte)ElementType.Space)
+                {
+                    double height = (element == (byte)ElementType.LongBar) ? longBarHeight : barHeight;
+                    this.FillRectangle(g, start * w, 0, (i - start) * w, height, unit, dpiX, dpiY);
+                }
+            }
+        }
         #endregion
         protected const int RotateValue90 = 90;
         protected const int RotateValue180 = 180;
