@@ -203,19 +203,7 @@ namespace JalvoRia.VBReport.BarCode
                 dpiY = barCodeProp.DpiX;
             }
 
-            double charHeight = barCodeProp.InternalCharSize;
-            if (charHeight > 0d && charHeight < 0.352778)
-                charHeight = 0.352778;
-            this.charHeight = (charHeight > 0) ? charHeight : (2.4d * barCodeProp.Zoom / 100d);
-            barCodeProp.Font = new Font(barCodeProp.Font.Name,
-                (float)ConvertUnits.InternalConvertUnit(Unit.Millimeter, Unit.Point,
-                this.charHeight, dpiY), barCodeProp.Font.Style);
-
-            // 文字サイズの算出(文字のサイズは180度回転して計算する)
-            double charSize = ConvertUnits.InternalConvertUnit(Unit.Point, Unit.Millimeter,
-                (double)barCodeProp.Font.Size, dpiY);
-            double size = ConvertUnits.ConvertFromFontSize(barCodeProp.Font);
-            double autoCharHeight = charSize * size;
+            double autoCharHeight = CalcCharHeight(2.4d * barCodeProp.Zoom / 100d, dpiY);
 
             double horz = 0.33 * barCodeProp.Zoom / 100d;
             // The default height is 22.86 mm at 100% zoom, scaled by zoom.
@@ -237,6 +225,28 @@ namespace JalvoRia.VBReport.BarCode
             this.barCodeSize = new BarCodeSizeD(sw, sh);
             barCodeProp.BarCodeSize = this.barCodeSize;
             return true;
+        }
+        /// <summary>
+        /// 文字の高さ (CharSize、未指定なら既定値) を決めてフォントを作り直し、文字の行の高さを求める。
+        /// </summary>
+        /// <param name="defaultHeight">CharSize が 0 のときの文字の高さ (mm)</param>
+        /// <param name="dpiY">縦方向の解像度</param>
+        /// <returns>文字の行の高さ (mm)</returns>
+        protected double CalcCharHeight(double defaultHeight, double dpiY)
+        {
+            double charHeight = barCodeProp.InternalCharSize;
+            if (charHeight > 0d && charHeight < 0.352778)
+                charHeight = 0.352778;
+            this.charHeight = (charHeight > 0) ? charHeight : defaultHeight;
+            barCodeProp.Font = new Font(barCodeProp.Font.Name,
+                (float)ConvertUnits.InternalConvertUnit(Unit.Millimeter, Unit.Point,
+                this.charHeight, dpiY), barCodeProp.Font.Style);
+
+            // 文字サイズの算出(文字のサイズは180度回転して計算する)
+            double charSize = ConvertUnits.InternalConvertUnit(Unit.Point, Unit.Millimeter,
+                (double)barCodeProp.Font.Size, dpiY);
+            double size = ConvertUnits.ConvertFromFontSize(barCodeProp.Font);
+            return charSize * size;
         }
         /// <summary>
         /// バーコードを描く。

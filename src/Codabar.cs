@@ -458,21 +458,10 @@ namespace JalvoRia.VBReport.BarCode
 
             double h = (barCodeProp.CharGap == 0d) ? (w) : barCodeProp.InternalCharGap;
             double qz = (barCodeProp.Quiet == 0d) ? (Math.Max(2.54, w * 10)) : barCodeProp.InternalQuiet;
-            double charHeight = barCodeProp.InternalCharSize;
             // A caption height is clamped to at least 0.352778 mm, which is one point. Zero or
-            // negative means auto, which is 8 units high.
-            if (charHeight > 0d && charHeight < 0.352778)
-                charHeight = 0.352778;
-            this.charHeight = (charHeight > 0) ? charHeight : (w * 8);
-            // The font is rebuilt to the chosen height. The later size sums read it back.
-            barCodeProp.Font = new Font(barCodeProp.Font.Name,
-                (float)ConvertUnits.InternalConvertUnit(Unit.Millimeter, Unit.Point, this.charHeight, dpiY), barCodeProp.Font.Style);
-
-            // 文字サイズの算出(文字のサイズは180度回転して計算する)
-            double charSize = ConvertUnits.InternalConvertUnit(Unit.Point, Unit.Millimeter,
-                (double)barCodeProp.Font.Size, dpiY);
-            double fontSize = ConvertUnits.ConvertFromFontSize(barCodeProp.Font);
-            double autoCharHeight = charSize * fontSize;
+            // negative means auto, which is 8 units high. The font is rebuilt to the chosen
+            // height, and the later size sums read it back.
+            double autoCharHeight = CalcCharHeight(w * 8, dpiY);
 
             double cnt = ((patternSize - nKou) + (nMoto * (barCodeProp.BarRatio - 1))) * w + qz * 2 + (h * nKou);
             // The default bar height is 15% of the total width but never below 5 mm.
