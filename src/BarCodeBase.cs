@@ -408,6 +408,83 @@ namespace JalvoRia.VBReport.BarCode
         }
 
         /// <summary>
+        /// マトリックス (2 次元) コードの 1 モジュールの幅と余白 (ピクセル単位では整数ドット)
+        /// </summary>
+        /// <param name="unit">単位</param>
+        /// <param name="dpi">解像度</param>
+        /// <param name="defaultQuiet">Quiet が 0 のときの余白 (モジュール数)</param>
+        /// <param name="qz">余白</param>
+        /// <returns>モジュールの幅</returns>
+        protected double MatrixModule(Unit unit, double dpi, double defaultQuiet, out double qz)
+        {
+            double w = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, barCodeProp.InternalElement, dpi);
+            if (unit == Unit.Pixel && (int)w == 0)
+                w = 1;
+            qz = (barCodeProp.Quiet == 0d) ? w * defaultQuiet : ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, barCodeProp.InternalQuiet, dpi);
+            return w;
+        }
+
+        /// <summary>
+        /// マトリックスコード (barCodePattern に matrixPatternSize の行順で 1 モジュール 1 バイト) のサイズを計算する
+        /// </summary>
+        /// <param name="ratio">モジュールの高さと幅の比</param>
+        /// <param name="defaultQuiet">Quiet が 0 のときの余白 (モジュール数)</param>
+        /// <returns>true:計算できた</returns>
+        protected Boolean CalcMatrixSize(double ratio, double defaultQuiet)
+        {
+            double dpiX = barCodeProp.DpiX;
+            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
+                dpiX = barCodeProp.DpiY;
+            Unit unit = (barCodeProp.Unit == Unit.Pixel) ? Unit.Pixel : Unit.Millimeter;
+            double qz;
+            double w = MatrixModule(unit, dpiX, defaultQuiet, out qz);
+            double sw = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, matrixPatternSize.Width * w + qz * 2, dpiX);
+            double sh = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, matrixPatternSize.Height * w * ratio + qz * 2, dpiX);
+            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
+            {
+                double temp = sw;
+                sw = sh;
+                sh = temp;
+            }
+            this.barCodeSize = new BarCodeSizeD(sw, sh);
+            barCodeProp.BarCodeSize = this.barCodeSize;
+            return true;
+        }
+
+        /// <summary>
+        /// マトリックスコードを描く。各行の続く黒モジュールをまとめて塗る。変換行列は呼び出し側の
+        /// Draw が設定、復元する。
+        /// </summary>
+        /// <param name="g">描画域</param>
+        /// <param name="display">表示モード</param>
+        /// <param name="ratio">モジュールの高さと幅の比</param>
+        /// <param name="defaultQuiet">Quiet が 0 のときの余白 (モジュール数)</param>
+        protected void DrawMatrix(BarCodeGraphics g, Boolean display, double ratio, double defaultQuiet)
+        {
+            double dpiX, dpiY;
+            Unit unit = DrawUnit(g, display, out dpiX, out dpiY);
+            FillBackground(g, unit, dpiX, dpiY);
+            double qz;
+            double w = MatrixModule(unit, dpiX, defaultQuiet, out qz);
+            double h = w * ratio;
+            for (int y = 0; y < matrixPatternSize.Height; y++)
+            {
+                int x = 0;
+                while (x < matrixPatternSize.Width)
+                {
+                    int start = x;
+                    while (x < matrixPatternSize.Width && barCodePattern[y * matrixPatternSize.Width + x] != 0)
+                        x++;
+                    if (x > start)
+                        this.FillRectangle(g, qz + start * w, qz + y * h, (x - start) * w, h, unit, dpiX, dpiY);
+                    else
+                        x++;
+                }
+            }
+            this.DrawDemoString(g, 0, 0, display);
+        }
+
+        /// <summary>
         /// モジュール単位のパターン (Space、Bar、LongBar) を、続くバーをまとめて描く。
         /// </summary>
         /// <param name="g">描画域</param>
