@@ -408,6 +408,23 @@ namespace JalvoRia.VBReport.BarCode
         }
 
         /// <summary>
+        /// サイズ (mm) を保存する。90、270 度の回転では幅と高さを入れ替える。
+        /// </summary>
+        /// <returns>true:計算できた</returns>
+        protected Boolean StoreSize(double sw, double sh)
+        {
+            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
+            {
+                double temp = sw;
+                sw = sh;
+                sh = temp;
+            }
+            this.barCodeSize = new BarCodeSizeD(sw, sh);
+            barCodeProp.BarCodeSize = this.barCodeSize;
+            return true;
+        }
+
+        /// <summary>
         /// マトリックス (2 次元) コードの 1 モジュールの幅と余白 (ピクセル単位では整数ドット)
         /// </summary>
         /// <param name="unit">単位</param>
@@ -440,15 +457,7 @@ namespace JalvoRia.VBReport.BarCode
             double w = MatrixModule(unit, dpiX, defaultQuiet, out qz);
             double sw = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, matrixPatternSize.Width * w + qz * 2, dpiX);
             double sh = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, matrixPatternSize.Height * w * ratio + qz * 2, dpiX);
-            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
-            {
-                double temp = sw;
-                sw = sh;
-                sh = temp;
-            }
-            this.barCodeSize = new BarCodeSizeD(sw, sh);
-            barCodeProp.BarCodeSize = this.barCodeSize;
-            return true;
+            return StoreSize(sw, sh);
         }
 
         /// <summary>

@@ -333,15 +333,7 @@ namespace JalvoRia.VBReport.BarCode
             if (barCodeProp.ShowMessage)
                 sh += autoCharHeight * (barCodeProp.Type == BarCodeType.GS1Fixed ? 2 : 1);
 
-            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
-            {
-                double temp = sw;
-                sw = sh;
-                sh = temp;
-            }
-            this.barCodeSize = new BarCodeSizeD(sw, sh);
-            barCodeProp.BarCodeSize = this.barCodeSize;
-            return true;
+            return StoreSize(sw, sh);
         }
 
         /// <summary>

@@ -118,15 +118,7 @@ namespace JalvoRia.VBReport.BarCode
             Metrics(unit, dpiX, dpiY, out pitch, out bar, out quarter, out quietX, out quietY);
             double sw = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, (patternSize - 1) * pitch + bar + quietX * 2, dpiX);
             double sh = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, quarter * 3 + quietY * 2, dpiY);
-            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
-            {
-                double temp = sw;
-                sw = sh;
-                sh = temp;
-            }
-            this.barCodeSize = new BarCodeSizeD(sw, sh);
-            barCodeProp.BarCodeSize = this.barCodeSize;
-            return true;
+            return StoreSize(sw, sh);
         }
 
         /// <summary>

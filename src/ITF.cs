@@ -170,15 +170,7 @@ namespace JalvoRia.VBReport.BarCode
             if (barCodeProp.ShowMessage)
                 sh += autoCharHeight + 0.3 * barCodeProp.Zoom / 100d;
 
-            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
-            {
-                double temp = sw;
-                sw = sh;
-                sh = temp;
-            }
-            this.barCodeSize = new BarCodeSizeD(sw, sh);
-            barCodeProp.BarCodeSize = this.barCodeSize;
-            return true;
+            return StoreSize(sw, sh);
         }
 
         /// <summary>

@@ -65,6 +65,15 @@ namespace JalvoRia.VBReport.BarCode.Tests
             Assert.Equal("HELLO", ReadBack(bc));
         }
 
+        [Fact]
+        public void InitialSymbolPutsReaderInitialisationFirst()
+        {
+            var bc = Reader.Make(BarCodeType.PDF417, "HELLO");
+            bc.PDFInitialSymbol = true;
+            bc.GetScaleSize(Unit.Pixel);
+            Assert.Equal("921 214 341 449", string.Join(" ", bc.InternalValue.Split(' ').Skip(1).Take(4)));
+        }
+
         [Theory]
         [InlineData(0, 3)]
         [InlineData(3, 10)]
