@@ -46,11 +46,13 @@ namespace JalvoRia.VBReport.BarCode.Tests
         [Fact]
         public void Gs1ReadsBackWithItsFnc1()
         {
-            var bc = Reader.Make(BarCodeType.GS1, "0104912345678904");
+            var bc = Reader.Make(BarCodeType.GS1, "0104912345678904~FNC110AB");
             using (var image = bc.GetBarCodeImage(ImageFormat.Png))
             {
-                Assert.Equal("]C10104912345678904", Reader.Read(image, BarcodeFormat.CODE_128, true).Text);
+                Assert.Equal("]C10104912345678904\u001d10AB", Reader.Read(image, BarcodeFormat.CODE_128, true).Text);
             }
+            // the caption leaves the FNC1 codes out
+            Assert.Equal("010491234567890410AB", bc.InternalValue);
         }
 
         [Fact]
@@ -67,6 +69,15 @@ namespace JalvoRia.VBReport.BarCode.Tests
             bc.Value = "92" + all.Substring(2);
             Assert.Null(bc.GetBarCodeImage(ImageFormat.Png));
             Assert.Equal(ErrorNo.Value, bc.ErrorNo);
+        }
+
+        [Fact]
+        public void BarWidthSetsTheModuleFromTheTotalWidth()
+        {
+            var bc = Reader.Make(BarCodeType.Code128, "Abc-123456");
+            bc.BarWidth = 1500;
+            Assert.InRange(bc.GetScaleSize(Unit.Pixel).Width, 1300, 1500);
+            Assert.Equal("Abc-123456", Reader.ReadText(bc, BarcodeFormat.CODE_128));
         }
 
         [Fact]
