@@ -73,7 +73,7 @@ namespace JalvoRia.VBReport.BarCode
                     // amount 6 + check digit, after FNC1, all in code set C
                     string digits = caption.ToString();
                     int dataLength = barCodeProp.CheckCharMode ? 43 : 44;
-                    if (data.Count != digits.Length + 1 || data[0] != FNC1 || digits.Length != dataLength || !digits.StartsWith("91") || !IsDigits(digits))
+                    if (data.Count != digits.Length + 1 || data[0] != FNC1 || digits.Length != dataLength || !digits.StartsWith("91") || !Tools.IsDigits(digits))
                     {
                         errorNo = ErrorNo.Value;
                         return;
@@ -95,16 +95,6 @@ namespace JalvoRia.VBReport.BarCode
                 MakePattern(Encode(data, startSet));
                 barCodeProp.InternalValue = barCodeString;
             }
-        }
-
-        private static bool IsDigits(string s)
-        {
-            foreach (char ch in s)
-            {
-                if (Tools.isdigit(ch) == 0)
-                    return false;
-            }
-            return true;
         }
 
         /// <summary>

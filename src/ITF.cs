@@ -39,18 +39,10 @@ namespace JalvoRia.VBReport.BarCode
             set
             {
                 errorNo = ErrorNo.NoError;
-                if (value == null || value.Length == 0)
+                if (value == null || value.Length == 0 || !Tools.IsDigits(value))
                 {
                     errorNo = ErrorNo.Value;
                     return;
-                }
-                foreach (char ch in value)
-                {
-                    if (Tools.isdigit(ch) == 0)
-                    {
-                        errorNo = ErrorNo.Value;
-                        return;
-                    }
                 }
                 string digits;
                 if (isFree)

@@ -58,12 +58,7 @@ namespace JalvoRia.VBReport.BarCode
         /// </summary>
         protected virtual bool IsValid(string value)
         {
-            foreach (char ch in value)
-            {
-                if (Tools.isdigit(ch) == 0)
-                    return false;
-            }
-            return true;
+            return Tools.IsDigits(value);
         }
 
         /// <summary>

@@ -30,6 +30,20 @@ namespace JalvoRia.VBReport.BarCode
 		}
 
 
+		/// <summary>
+		/// True when every character is a digit 0-9.
+		/// </summary>
+		public static bool IsDigits(string s)
+		{
+			foreach (char c in s)
+			{
+				if (isdigit(c) == 0)
+					return false;
+			}
+			return true;
+		}
+
+
 		public static int abs(int n)
 		{
 			if (n < 0)
