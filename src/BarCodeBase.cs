@@ -214,17 +214,7 @@ namespace JalvoRia.VBReport.BarCode
             }
             double width;
             width = patternSize * horz;
-            double sw = width;
-            double sh = height;
-            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
-            {
-                double temp = sw;
-                sw = sh;
-                sh = temp;
-            }
-            this.barCodeSize = new BarCodeSizeD(sw, sh);
-            barCodeProp.BarCodeSize = this.barCodeSize;
-            return true;
+            return StoreSize(width, height);
         }
         /// <summary>
         /// 文字の高さ (CharSize、未指定なら既定値) を決めてフォントを作り直し、文字の行の高さを求める。

@@ -472,20 +472,10 @@ namespace JalvoRia.VBReport.BarCode
                 foy += autoCharHeight;
             }
 
-            double sw = cnt;
-            double sh = foy;
             //size(ウインドウサイズ)を決める場合
-            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
-            {
-                double temp = sw;
-                sw = sh;
-                sh = temp;
-            }
             // This is stored swapped for rotation, and GetScaleSize and Draw read it back that
             // way.
-            this.barCodeSize = new BarCodeSizeD(sw, sh);
-            barCodeProp.BarCodeSize = this.barCodeSize;
-            return true;
+            return StoreSize(cnt, foy);
         }
 
         /// <summary>
