@@ -245,6 +245,16 @@ namespace JalvoRia.VBReport.BarCode
         /// <param name="display">表示モード</param>
         internal virtual void Draw(BarCodeGraphics g, Boolean display)
         {
+            SetTransform(g, display);
+        }
+
+        /// <summary>
+        /// 回転と印刷位置の変換行列を設定する。
+        /// </summary>
+        /// <param name="g">コンテキスト</param>
+        /// <param name="display">表示モード</param>
+        protected void SetTransform(BarCodeGraphics g, Boolean display)
+        {
             double dpiX = barCodeProp.DpiX;
             double dpiY = barCodeProp.DpiY;
             if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
@@ -358,33 +368,29 @@ namespace JalvoRia.VBReport.BarCode
         }
 
         /// <summary>
-        /// 描画の単位を決める。画面表示とピクセル以外の単位はミリメートル、それ以外はピクセルで描く。
+        /// シンボルを描く。変換行列を設定し、描画の単位を決め (画面表示とピクセル以外の単位は
+        /// ミリメートル、それ以外はピクセル)、シンボル全体 (回転前) を背景色で塗って DrawElements で
+        /// 描いたあと、元の単位と変換行列に戻す。
         /// </summary>
         /// <param name="g">描画域</param>
         /// <param name="display">表示モード</param>
-        /// <param name="dpiX">描画に使う X 方向の解像度</param>
-        /// <param name="dpiY">描画に使う Y 方向の解像度</param>
-        /// <returns>描画の単位</returns>
-        protected Unit DrawUnit(BarCodeGraphics g, Boolean display, out double dpiX, out double dpiY)
+        protected void DrawSymbol(BarCodeGraphics g, Boolean display)
         {
-            dpiX = barCodeProp.DpiX;
-            dpiY = barCodeProp.DpiY;
+            System.Drawing.Drawing2D.Matrix transform = g.Transform;
+            GraphicsUnit savePageUnit = g.PageUnit;
+            SetTransform(g, display);
+
+            double dpiX = barCodeProp.DpiX;
+            double dpiY = barCodeProp.DpiY;
+            Unit unit = Unit.Pixel;
             g.PageUnit = GraphicsUnit.Pixel;
             if (display || barCodeProp.Unit != Unit.Pixel)
             {
                 g.PageUnit = GraphicsUnit.Millimeter;
                 dpiX = g.DpiX;
                 dpiY = g.DpiY;
-                return Unit.Millimeter;
+                unit = Unit.Millimeter;
             }
-            return Unit.Pixel;
-        }
-
-        /// <summary>
-        /// シンボル全体 (回転前) を背景色で塗る。
-        /// </summary>
-        protected void FillBackground(BarCodeGraphics g, Unit unit, double dpiX, double dpiY)
-        {
             double width = barCodeSize.Width;
             double height = barCodeSize.Height;
             if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
@@ -395,6 +401,23 @@ namespace JalvoRia.VBReport.BarCode
             g.FillRectangle(barCodeProp.BackColorBrush, 0, 0,
                 (float)ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, width, dpiX, false),
                 (float)ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, height, dpiY, false));
+            DrawElements(g, unit, dpiX, dpiY);
+
+            this.DrawDemoString(g, 0, 0, display);
+
+            g.PageUnit = savePageUnit;
+            g.Transform = transform;
+        }
+
+        /// <summary>
+        /// シンボルの要素を描く。DrawSymbol が描画の単位と解像度を渡す。
+        /// </summary>
+        /// <param name="g">描画域</param>
+        /// <param name="unit">描画の単位</param>
+        /// <param name="dpiX">描画の X 方向の解像度</param>
+        /// <param name="dpiY">描画の Y 方向の解像度</param>
+        protected virtual void DrawElements(BarCodeGraphics g, Unit unit, double dpiX, double dpiY)
+        {
         }
 
         /// <summary>
@@ -451,18 +474,16 @@ namespace JalvoRia.VBReport.BarCode
         }
 
         /// <summary>
-        /// マトリックスコードを描く。各行の続く黒モジュールをまとめて塗る。変換行列は呼び出し側の
-        /// Draw が設定、復元する。
+        /// マトリックスコードのモジュールを描く。各行の続く黒モジュールをまとめて塗る。
         /// </summary>
         /// <param name="g">描画域</param>
-        /// <param name="display">表示モード</param>
+        /// <param name="unit">描画の単位</param>
+        /// <param name="dpiX">描画の X 方向の解像度</param>
+        /// <param name="dpiY">描画の Y 方向の解像度</param>
         /// <param name="ratio">モジュールの高さと幅の比</param>
         /// <param name="defaultQuiet">Quiet が 0 のときの余白 (モジュール数)</param>
-        protected void DrawMatrix(BarCodeGraphics g, Boolean display, double ratio, double defaultQuiet)
+        protected void DrawMatrix(BarCodeGraphics g, Unit unit, double dpiX, double dpiY, double ratio, double defaultQuiet)
         {
-            double dpiX, dpiY;
-            Unit unit = DrawUnit(g, display, out dpiX, out dpiY);
-            FillBackground(g, unit, dpiX, dpiY);
             double qz;
             double w = MatrixModule(unit, dpiX, defaultQuiet, out qz);
             double h = w * ratio;
@@ -480,7 +501,6 @@ namespace JalvoRia.VBReport.BarCode
                         x++;
                 }
             }
-            this.DrawDemoString(g, 0, 0, display);
         }
 
         /// <summary>

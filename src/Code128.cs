@@ -333,14 +333,18 @@ namespace JalvoRia.VBReport.BarCode
         /// <param name="display">True, if to be displayed</param>
         internal override void Draw(BarCodeGraphics g, bool display)
         {
-            System.Drawing.Drawing2D.Matrix transform = g.Transform;
-            GraphicsUnit savePageUnit = g.PageUnit;
-            base.Draw(g, display);
+            DrawSymbol(g, display);
+        }
 
-            double dpiX, dpiY;
-            Unit unit = DrawUnit(g, display, out dpiX, out dpiY);
-            FillBackground(g, unit, dpiX, dpiY);
-
+        /// <summary>
+        /// Draws the bars and the caption on the background DrawSymbol has filled
+        /// </summary>
+        /// <param name="g">Graph to draw</param>
+        /// <param name="unit">unit of the drawing</param>
+        /// <param name="dpiX">horizontal resolution of the drawing</param>
+        /// <param name="dpiY">vertical resolution of the drawing</param>
+        protected override void DrawElements(BarCodeGraphics g, Unit unit, double dpiX, double dpiY)
+        {
             double w, qz;
             double width = SymbolWidth(unit, dpiX, out w, out qz);
             double foy = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, barCodeProp.BarHeight != 0d ? barCodeProp.InternalBarHeight
@@ -382,11 +386,6 @@ namespace JalvoRia.VBReport.BarCode
                     y += charHeight * ConvertUnits.ConvertFromFontSize(barCodeProp.Font);
                 }
             }
-
-            this.DrawDemoString(g, 0, 0, display);
-
-            g.PageUnit = savePageUnit;
-            g.Transform = transform;
         }
 
         /// <summary>

@@ -128,14 +128,18 @@ namespace JalvoRia.VBReport.BarCode
         /// <param name="display">True, if to be displayed</param>
         internal override void Draw(BarCodeGraphics g, bool display)
         {
-            System.Drawing.Drawing2D.Matrix transform = g.Transform;
-            GraphicsUnit savePageUnit = g.PageUnit;
-            base.Draw(g, display);
+            DrawSymbol(g, display);
+        }
 
-            double dpiX, dpiY;
-            Unit unit = DrawUnit(g, display, out dpiX, out dpiY);
-            FillBackground(g, unit, dpiX, dpiY);
-
+        /// <summary>
+        /// Draws the bars on the background DrawSymbol has filled
+        /// </summary>
+        /// <param name="g">Graph to draw</param>
+        /// <param name="unit">unit of the drawing</param>
+        /// <param name="dpiX">horizontal resolution of the drawing</param>
+        /// <param name="dpiY">vertical resolution of the drawing</param>
+        protected override void DrawElements(BarCodeGraphics g, Unit unit, double dpiX, double dpiY)
+        {
             double pitch, bar, quarter, quietX, quietY;
             Metrics(unit, dpiX, dpiY, out pitch, out bar, out quarter, out quietX, out quietY);
             for (int i = 0; i < patternSize; i++)
@@ -147,11 +151,6 @@ namespace JalvoRia.VBReport.BarCode
                 int bottom = (kind == 1 || kind == 3) ? 3 : 2;
                 this.FillRectangle(g, quietX + i * pitch, quietY + top * quarter, bar, (bottom - top) * quarter, unit, dpiX, dpiY);
             }
-
-            this.DrawDemoString(g, 0, 0, display);
-
-            g.PageUnit = savePageUnit;
-            g.Transform = transform;
         }
 
         /// <summary>

@@ -172,14 +172,18 @@ namespace JalvoRia.VBReport.BarCode
         /// <param name="display">True, if to be displayed</param>
         internal override void Draw(BarCodeGraphics g, bool display)
         {
-            System.Drawing.Drawing2D.Matrix transform = g.Transform;
-            GraphicsUnit savePageUnit = g.PageUnit;
-            base.Draw(g, display);
+            DrawSymbol(g, display);
+        }
 
-            double dpiX, dpiY;
-            Unit unit = DrawUnit(g, display, out dpiX, out dpiY);
-            FillBackground(g, unit, dpiX, dpiY);
-
+        /// <summary>
+        /// Draws the bars, bearer bars and the digits on the background DrawSymbol has filled
+        /// </summary>
+        /// <param name="g">Graph to draw</param>
+        /// <param name="unit">unit of the drawing</param>
+        /// <param name="dpiX">horizontal resolution of the drawing</param>
+        /// <param name="dpiY">vertical resolution of the drawing</param>
+        protected override void DrawElements(BarCodeGraphics g, Unit unit, double dpiX, double dpiY)
+        {
             double narrow, wide;
             ElementWidths(unit, dpiX, out narrow, out wide);
             double width = SymbolWidth(narrow, wide);
@@ -210,11 +214,6 @@ namespace JalvoRia.VBReport.BarCode
                 double sx = (width - barCodeString.Length * charHeight * 0.55) / 2;
                 this.DrawString(g, sx, bearer * 2 + foy, barCodeString, barCodeString.Length, unit, dpiX, dpiY, fontSize);
             }
-
-            this.DrawDemoString(g, 0, 0, display);
-
-            g.PageUnit = savePageUnit;
-            g.Transform = transform;
         }
 
         /// <summary>

@@ -135,14 +135,18 @@ namespace JalvoRia.VBReport.BarCode
         /// <param name="display">True, if to be displayed</param>
         internal override void Draw(BarCodeGraphics g, bool display)
         {
-            System.Drawing.Drawing2D.Matrix transform = g.Transform;
-            GraphicsUnit savePageUnit = g.PageUnit;
-            base.Draw(g, display);
+            DrawSymbol(g, display);
+        }
 
-            double dpiX, dpiY;
-            Unit unit = DrawUnit(g, display, out dpiX, out dpiY);
-            FillBackground(g, unit, dpiX, dpiY);
-
+        /// <summary>
+        /// Draws the bars and the digits on the background DrawSymbol has filled
+        /// </summary>
+        /// <param name="g">Graph to draw</param>
+        /// <param name="unit">unit of the drawing</param>
+        /// <param name="dpiX">horizontal resolution of the drawing</param>
+        /// <param name="dpiY">vertical resolution of the drawing</param>
+        protected override void DrawElements(BarCodeGraphics g, Unit unit, double dpiX, double dpiY)
+        {
             // The standard module is 0.33 mm scaled by zoom (CalcZoom has snapped it to whole dots
             // in Pixel units); in pixels it is never narrower than one dot.
             double w = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, 0.33 * barCodeProp.Zoom / 100d, dpiX);
@@ -166,11 +170,6 @@ namespace JalvoRia.VBReport.BarCode
                     this.DrawString(g, x, foy, barCodeString.Substring(i, 1), 1, unit, dpiX, dpiY, fontSize);
                 }
             }
-
-            this.DrawDemoString(g, 0, 0, display);
-
-            g.PageUnit = savePageUnit;
-            g.Transform = transform;
         }
 
         /// <summary>

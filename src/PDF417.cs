@@ -439,12 +439,19 @@ namespace JalvoRia.VBReport.BarCode
         /// <param name="display">True, if to be displayed</param>
         internal override void Draw(BarCodeGraphics g, bool display)
         {
-            System.Drawing.Drawing2D.Matrix transform = g.Transform;
-            GraphicsUnit savePageUnit = g.PageUnit;
-            base.Draw(g, display);
-            DrawMatrix(g, display, barCodeProp.PDFRatio, 2);
-            g.PageUnit = savePageUnit;
-            g.Transform = transform;
+            DrawSymbol(g, display);
+        }
+
+        /// <summary>
+        /// Draws the modules on the background DrawSymbol has filled
+        /// </summary>
+        /// <param name="g">Graph to draw</param>
+        /// <param name="unit">unit of the drawing</param>
+        /// <param name="dpiX">horizontal resolution of the drawing</param>
+        /// <param name="dpiY">vertical resolution of the drawing</param>
+        protected override void DrawElements(BarCodeGraphics g, Unit unit, double dpiX, double dpiY)
+        {
+            DrawMatrix(g, unit, dpiX, dpiY, barCodeProp.PDFRatio, 2);
         }
     }
 }
