@@ -421,6 +421,25 @@ namespace JalvoRia.VBReport.BarCode
         }
 
         /// <summary>
+        /// サイズ計算の単位 (ピクセル単位では整数ドットで数えるためピクセル、それ以外はミリメートル) と、
+        /// 90、270 度の回転では入れ替えた解像度
+        /// </summary>
+        /// <param name="dpiX">シンボルの横方向の解像度</param>
+        /// <param name="dpiY">シンボルの縦方向の解像度</param>
+        /// <returns>サイズ計算の単位</returns>
+        protected Unit SizeUnit(out double dpiX, out double dpiY)
+        {
+            dpiX = barCodeProp.DpiX;
+            dpiY = barCodeProp.DpiY;
+            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
+            {
+                dpiX = barCodeProp.DpiY;
+                dpiY = barCodeProp.DpiX;
+            }
+            return (barCodeProp.Unit == Unit.Pixel) ? Unit.Pixel : Unit.Millimeter;
+        }
+
+        /// <summary>
         /// サイズ (mm) を保存する。90、270 度の回転では幅と高さを入れ替える。
         /// </summary>
         /// <returns>true:計算できた</returns>
@@ -462,14 +481,12 @@ namespace JalvoRia.VBReport.BarCode
         /// <returns>true:計算できた</returns>
         protected Boolean CalcMatrixSize(double ratio, double defaultQuiet)
         {
-            double dpiX = barCodeProp.DpiX;
-            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
-                dpiX = barCodeProp.DpiY;
-            Unit unit = (barCodeProp.Unit == Unit.Pixel) ? Unit.Pixel : Unit.Millimeter;
+            double dpiX, dpiY;
+            Unit unit = SizeUnit(out dpiX, out dpiY);
             double qz;
             double w = MatrixModule(unit, dpiX, defaultQuiet, out qz);
             double sw = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, matrixPatternSize.Width * w + qz * 2, dpiX);
-            double sh = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, matrixPatternSize.Height * w * ratio + qz * 2, dpiX);
+            double sh = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, matrixPatternSize.Height * w * ratio + qz * 2, dpiY);
             return StoreSize(sw, sh);
         }
 

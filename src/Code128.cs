@@ -305,14 +305,8 @@ namespace JalvoRia.VBReport.BarCode
             if (barCodeProp.BarWidth != 0)
                 this.CalcBarWidth();
 
-            double dpiX = barCodeProp.DpiX;
-            double dpiY = barCodeProp.DpiY;
-            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
-            {
-                dpiX = barCodeProp.DpiY;
-                dpiY = barCodeProp.DpiX;
-            }
-            Unit unit = (barCodeProp.Unit == Unit.Pixel) ? Unit.Pixel : Unit.Millimeter;
+            double dpiX, dpiY;
+            Unit unit = SizeUnit(out dpiX, out dpiY);
             double w, qz;
             double sw = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, SymbolWidth(unit, dpiX, out w, out qz), dpiX);
             w = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, w, dpiX);

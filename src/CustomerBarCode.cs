@@ -106,14 +106,8 @@ namespace JalvoRia.VBReport.BarCode
             if (patternSize == 0)
                 return base.CalcBarCodeSize();
 
-            double dpiX = barCodeProp.DpiX;
-            double dpiY = barCodeProp.DpiY;
-            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
-            {
-                dpiX = barCodeProp.DpiY;
-                dpiY = barCodeProp.DpiX;
-            }
-            Unit unit = (barCodeProp.Unit == Unit.Pixel) ? Unit.Pixel : Unit.Millimeter;
+            double dpiX, dpiY;
+            Unit unit = SizeUnit(out dpiX, out dpiY);
             double pitch, bar, quarter, quietX, quietY;
             Metrics(unit, dpiX, dpiY, out pitch, out bar, out quarter, out quietX, out quietY);
             double sw = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, (patternSize - 1) * pitch + bar + quietX * 2, dpiX);

@@ -141,15 +141,9 @@ namespace JalvoRia.VBReport.BarCode
             if (patternSize == 0)
                 return base.CalcBarCodeSize();
 
-            double dpiX = barCodeProp.DpiX;
-            double dpiY = barCodeProp.DpiY;
-            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
-            {
-                dpiX = barCodeProp.DpiY;
-                dpiY = barCodeProp.DpiX;
-            }
+            double dpiX, dpiY;
             // In Pixel units the widths are whole dots, so the size is taken from them.
-            Unit unit = (barCodeProp.Unit == Unit.Pixel) ? Unit.Pixel : Unit.Millimeter;
+            Unit unit = SizeUnit(out dpiX, out dpiY);
             double narrow, wide;
             ElementWidths(unit, dpiX, out narrow, out wide);
             double sw = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, SymbolWidth(narrow, wide), dpiX);
