@@ -373,10 +373,9 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				errorNo = ErrorNo.NoError;
 
-				// An out-of-range rotation reports ErrorNo.Unit.
 				if ((int)value < 0 || (int)value > 3)
 				{
-					errorNo = ErrorNo.Unit;
+					errorNo = ErrorNo.Rotate;
 					return;
 				}
 
@@ -695,13 +694,15 @@ namespace JalvoRia.VBReport.BarCode
 				errorNo = ErrorNo.NoError;
 
 				// Element must be greater than zero, while the other sizes accept zero.
+				if (unit == Unit.Pixel)
+					value = (int)value;
 				if (value <= 0 || value > 32767)
 				{
 					errorNo = ErrorNo.Element;
 					return;
 				}
 
-				element = (unit == Unit.Pixel) ? (int)value : value;
+				element = value;
 			}
 		}
 

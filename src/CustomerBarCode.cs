@@ -17,6 +17,18 @@ namespace JalvoRia.VBReport.BarCode
         }
 
         /// <summary>
+        /// Japan Post allows 8 to 11.5 points. The Point as set is the size, not snapped to the
+        /// JAN module (Metrics rounds to whole dots in pixel units).
+        /// </summary>
+        /// <param name="zoom">Zoom value</param>
+        /// <param name="isZoom">True, if zoom</param>
+        protected internal override void CalcZoom(int zoom, bool isZoom)
+        {
+            if (barCodeProp.Point < 8 || barCodeProp.Point > 11.5)
+                errorNo = ErrorNo.Point;
+        }
+
+        /// <summary>
         /// string to be output to barcode: digits, '-' and A-Z
         /// </summary>
         public String Value
@@ -27,13 +39,6 @@ namespace JalvoRia.VBReport.BarCode
             }
             set
             {
-                errorNo = ErrorNo.NoError;
-                // Japan Post allows 8 to 11.5 points.
-                if (barCodeProp.Point < 8 || barCodeProp.Point > 11.5)
-                {
-                    errorNo = ErrorNo.Point;
-                    return;
-                }
                 if (value == null)
                 {
                     errorNo = ErrorNo.Value;

@@ -38,7 +38,6 @@ namespace JalvoRia.VBReport.BarCode
             }
             set
             {
-                errorNo = ErrorNo.NoError;
                 if (value == null || value.Length == 0 || !Tools.IsDigits(value))
                 {
                     errorNo = ErrorNo.Value;

@@ -32,7 +32,6 @@ namespace JalvoRia.VBReport.BarCode
             }
             set
             {
-                errorNo = ErrorNo.NoError;
                 // With CheckCharMode the value holds every digit but the check digit, which is
                 // appended; otherwise it carries the check digit, and a wrong one is an error.
                 int dataLength = length - 1;

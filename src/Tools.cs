@@ -129,8 +129,7 @@ namespace JalvoRia.VBReport.BarCode
 
 
 		/// <summary>
-		/// Luhn-style parity comes from the full string length, non-digits included, so mixed input
-		/// can shift it.
+		/// Luhn-style check over the digits alone; non-digits are skipped.
 		/// </summary>
 		public static char Runes(string sourceString)
 		{
@@ -154,6 +153,7 @@ namespace JalvoRia.VBReport.BarCode
 			if (szNum[0] == 0)
 				return '0';
 
+			i = t;
 			t = 0;
 			foreach (char c in szNum)
 			{
@@ -202,6 +202,7 @@ namespace JalvoRia.VBReport.BarCode
 			if (szNum[0] == 0)
 				return '0';
 
+			i = t;
 			t = 0;
 			foreach (char c in szNum)
 			{

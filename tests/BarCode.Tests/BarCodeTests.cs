@@ -69,11 +69,33 @@ namespace JalvoRia.VBReport.BarCode.Tests
         [InlineData(CheckPattern.Modulus11Weight, "6", '1')]
         [InlineData(CheckPattern.SevenCheckDR, "100", '2')]
         [InlineData(CheckPattern.Runes, "7992739871", '3')]
+        [InlineData(CheckPattern.Modulus10Weight2, "12-34", '4')]
+        [InlineData(CheckPattern.Runes, "12-34", '4')]
         public void CodabarCheckPatternsGiveKnownCheckCharacters(CheckPattern pattern, string value, char check)
         {
             var bc = new BarCode { Type = BarCodeType.Codabar, CheckPattern = pattern, Value = value };
             bc.GetScaleSize(Unit.Pixel);
             Assert.Equal("a" + value + check + "a", bc.InternalValue);
+        }
+
+        [Fact]
+        public void OutOfRangeSettingsReportTheirOwnErrors()
+        {
+            var bc = Reader.Make(BarCodeType.JAN13, "490123456789");
+            ErrorNo raised = ErrorNo.OK;
+            bc.Error += (s, e) => raised = e.ErrorNo;
+            bc.Zoom = 10;
+            Assert.Null(bc.GetBarCodeImage(ImageFormat.Png));
+            Assert.Equal(ErrorNo.Zoom, bc.ErrorNo);
+            Assert.Equal(ErrorNo.Zoom, raised);
+            bc.Rotate = (Rotate)7;
+            Assert.Equal(ErrorNo.Rotate, bc.ErrorNo);
+            bc = Reader.Make(BarCodeType.Codabar, "123456");
+            bc.Unit = Unit.Pixel;
+            bc.Element = 3;
+            bc.Element = 0.5;
+            Assert.Equal(ErrorNo.Element, bc.ErrorNo);
+            Assert.Equal(3d, bc.Element);
         }
 
         [Fact]

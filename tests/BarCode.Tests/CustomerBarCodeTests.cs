@@ -10,8 +10,7 @@ namespace JalvoRia.VBReport.BarCode.Tests
         private static BarCode Make(string value)
         {
             var bc = Reader.Make(BarCodeType.CustomerBarCode, value);
-            // 10.5 pt snaps to whole dots at 300 dpi: 10.3 pt
-            bc.Point = 10.5;
+            bc.Point = 10;
             return bc;
         }
 
@@ -26,6 +25,8 @@ namespace JalvoRia.VBReport.BarCode.Tests
                 Assert.Equal(ErrorNo.OK, bc.ErrorNo);
                 Assert.Equal(expected, ReadBars(image));
             }
+            // 66 pitches of 1.2 mm, a 0.6 mm bar and two 2 mm quiet zones (83.8 mm), in whole dots
+            Assert.InRange(bc.GetScaleSize(Unit.Millimeter).Width, 82.5, 84.1);
             Assert.Equal(expected, bc.InternalValue);
         }
 
@@ -44,10 +45,13 @@ namespace JalvoRia.VBReport.BarCode.Tests
             var bc = Make("106-a");
             Assert.Null(bc.GetBarCodeImage(ImageFormat.Png));
             Assert.Equal(ErrorNo.Value, bc.ErrorNo);
-            bc = new BarCode { Type = BarCodeType.CustomerBarCode, Unit = Unit.Millimeter, Value = "1060032" };
-            bc.Point = 12;
-            Assert.Null(bc.GetBarCodeImage(ImageFormat.Png));
-            Assert.Equal(ErrorNo.Point, bc.ErrorNo);
+            bc = Make("1060032");
+            foreach (double point in new[] { 7d, 12d })
+            {
+                bc.Point = point;
+                Assert.Null(bc.GetBarCodeImage(ImageFormat.Png));
+                Assert.Equal(ErrorNo.Point, bc.ErrorNo);
+            }
             bc.Point = 11.5;
             Assert.NotNull(bc.GetBarCodeImage(ImageFormat.Png));
         }
