@@ -342,9 +342,8 @@ namespace JalvoRia.VBReport.BarCode
                 // 指定BLACK RATIO
                 double sub = ex * (barCodeProp.BlackRatio - 100) / 100;
                 double halfSub = (sub / 2.0);
-                sub = (halfSub - sub);
-                sx += sub;
-                ex += halfSub;
+                sx -= halfSub;
+                ex += sub;
             }
 
             RectangleF rect = new RectangleF((float)sx, (float)sy, (float)ex, (float)ey);
@@ -380,8 +379,8 @@ namespace JalvoRia.VBReport.BarCode
             GraphicsUnit savePageUnit = g.PageUnit;
             SetTransform(g, display);
 
-            double dpiX = barCodeProp.DpiX;
-            double dpiY = barCodeProp.DpiY;
+            double dpiX, dpiY;
+            SizeUnit(out dpiX, out dpiY);
             Unit unit = Unit.Pixel;
             g.PageUnit = GraphicsUnit.Pixel;
             if (display || barCodeProp.Unit != Unit.Pixel)
@@ -483,10 +482,11 @@ namespace JalvoRia.VBReport.BarCode
         {
             double dpiX, dpiY;
             Unit unit = SizeUnit(out dpiX, out dpiY);
-            double qz;
+            double qz, qzY;
             double w = MatrixModule(unit, dpiX, defaultQuiet, out qz);
+            double h = MatrixModule(unit, dpiY, defaultQuiet, out qzY) * ratio;
             double sw = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, matrixPatternSize.Width * w + qz * 2, dpiX);
-            double sh = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, matrixPatternSize.Height * w * ratio + qz * 2, dpiY);
+            double sh = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, matrixPatternSize.Height * h + qzY * 2, dpiY);
             return StoreSize(sw, sh);
         }
 
@@ -501,9 +501,9 @@ namespace JalvoRia.VBReport.BarCode
         /// <param name="defaultQuiet">Quiet が 0 のときの余白 (モジュール数)</param>
         protected void DrawMatrix(BarCodeGraphics g, Unit unit, double dpiX, double dpiY, double ratio, double defaultQuiet)
         {
-            double qz;
+            double qz, qzY;
             double w = MatrixModule(unit, dpiX, defaultQuiet, out qz);
-            double h = w * ratio;
+            double h = MatrixModule(unit, dpiY, defaultQuiet, out qzY) * ratio;
             for (int y = 0; y < matrixPatternSize.Height; y++)
             {
                 int x = 0;
@@ -513,7 +513,7 @@ namespace JalvoRia.VBReport.BarCode
                     while (x < matrixPatternSize.Width && barCodePattern[y * matrixPatternSize.Width + x] != 0)
                         x++;
                     if (x > start)
-                        this.FillRectangle(g, qz + start * w, qz + y * h, (x - start) * w, h, unit, dpiX, dpiY);
+                        this.FillRectangle(g, qz + start * w, qzY + y * h, (x - start) * w, h, unit, dpiX, dpiY);
                     else
                         x++;
                 }

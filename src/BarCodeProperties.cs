@@ -379,6 +379,17 @@ namespace JalvoRia.VBReport.BarCode
 					return;
 				}
 
+				// When the axes swap, the DpiX and DpiY setters carry each size over to the other
+				// axis' dpi, so that its physical size stays the same.
+				if ((rotate == Rotate.Rotate90 || rotate == Rotate.Rotate270) != (value == Rotate.Rotate90 || value == Rotate.Rotate270))
+				{
+					double x = dpiX, y = dpiY;
+					DpiX = y;
+					DpiY = x;
+					dpiX = x;
+					dpiY = y;
+				}
+
 				rotate = value;
 			}
 		}
@@ -597,15 +608,15 @@ namespace JalvoRia.VBReport.BarCode
 
 
 		/// <summary>
-		/// Width uses the same dpi choice as height, dpiY unless rotated 90 or 270.
+		/// Returns bar width in millimetres, using the dpi of the horizontal axis after rotation.
 		/// </summary>
 		internal double InternalBarWidth
 		{
 			get
 			{
-				var dpi = dpiY;
+				var dpi = dpiX;
 				if (rotate == Rotate.Rotate90 || rotate == Rotate.Rotate270)
-					dpi = dpiX;
+					dpi = dpiY;
 
 				return ConvertUnits.ConvertUnit(unit, Unit.Millimeter, barWidth, dpi);
 			}
@@ -711,9 +722,9 @@ namespace JalvoRia.VBReport.BarCode
 		{
 			get
 			{
-				var dpi = dpiY;
+				var dpi = dpiX;
 				if (rotate == Rotate.Rotate90 || rotate == Rotate.Rotate270)
-					dpi = dpiX;
+					dpi = dpiY;
 
 				return ConvertUnits.ConvertUnit(unit, Unit.Millimeter, element, dpi);
 			}
@@ -746,9 +757,9 @@ namespace JalvoRia.VBReport.BarCode
 		{
 			get
 			{
-				var dpi = dpiY;
+				var dpi = dpiX;
 				if (rotate == Rotate.Rotate90 || rotate == Rotate.Rotate270)
-					dpi = dpiX;
+					dpi = dpiY;
 
 				return ConvertUnits.ConvertUnit(unit, Unit.Millimeter, quiet, dpi);
 			}
@@ -811,9 +822,9 @@ namespace JalvoRia.VBReport.BarCode
 		{
 			get
 			{
-				var dpi = dpiY;
+				var dpi = dpiX;
 				if (rotate == Rotate.Rotate90 || rotate == Rotate.Rotate270)
-					dpi = dpiX;
+					dpi = dpiY;
 
 				return ConvertUnits.ConvertUnit(unit, Unit.Millimeter, charGap, dpi);
 			}

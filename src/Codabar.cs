@@ -492,8 +492,8 @@ namespace JalvoRia.VBReport.BarCode
             base.Draw(g, display);
 
             int pos2 = 0;
-            double dpiX = barCodeProp.DpiX;
-            double dpiY = barCodeProp.DpiY;
+            double dpiX, dpiY;
+            SizeUnit(out dpiX, out dpiY);
             Unit unit = Unit.Pixel;
             System.Drawing.GraphicsUnit savePageUnit = g.PageUnit;
 
@@ -540,7 +540,7 @@ namespace JalvoRia.VBReport.BarCode
             if (barCodeProp.BarHeight != 0d)
                 foy = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, barCodeProp.InternalBarHeight, dpiY);
             else
-                foy = Math.Max(ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, 5d, dpiY), cnt * 0.15);
+                foy = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, Math.Max(5d, ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, cnt, dpiX) * 0.15), dpiY);
 
             // The width and height are converted to millimetres for the stored size. Below they
             // are converted back to fill the background.

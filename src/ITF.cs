@@ -182,7 +182,8 @@ namespace JalvoRia.VBReport.BarCode
             double width = SymbolWidth(narrow, wide);
             double foy = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit,
                 barCodeProp.BarHeight != 0d ? barCodeProp.InternalBarHeight : (32d * barCodeProp.Zoom / 100d), dpiY);
-            double bearer = barCodeProp.ShowBearer ? wide * 2 : 0;
+            double bearer = barCodeProp.ShowBearer ? ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit,
+                ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, wide * 2, dpiX), dpiY) : 0;
             if (barCodeProp.ShowBearer)
             {
                 this.FillRectangle(g, 0, 0, width, bearer, unit, dpiX, dpiY);

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -52,6 +53,78 @@ namespace JalvoRia.VBReport.BarCode.Tests
                 g.Clear(Color.White);
                 bc.Draw(new BarCodeGraphics(g), false);
                 Assert.Equal("123456$", Reader.Read(bitmap, BarcodeFormat.CODABAR).Text);
+            }
+        }
+
+        [Fact]
+        public void DpiYHalfOfDpiXKeepsThePhysicalSizeAndReadsBack()
+        {
+            var bc = Reader.Make(BarCodeType.Code128, "ABC123");
+            var mm = bc.GetScaleSize(Unit.Millimeter);
+            bc.DpiY = 150;
+            using (var image = ImageOfScaleSize(bc))
+                Assert.Equal("ABC123", Reader.Read(image, BarcodeFormat.CODE_128).Text);
+            Assert.Equal(mm.Width, bc.GetScaleSize(Unit.Millimeter).Width, 3);
+
+            bc = Reader.Make(BarCodeType.QRCode, "HELLO");
+            bc.QRModel = QRModel.Model2;
+            bc.DpiY = 150;
+            bc.Element = 6;
+            mm = bc.GetScaleSize(Unit.Millimeter);
+            Assert.Equal(mm.Width, mm.Height, 3);
+            // 6 x 3 pixel modules; doubled vertically to 300 x 300 dpi for the reader
+            using (var image = ImageOfScaleSize(bc))
+            using (var square = new Bitmap(image.Width, image.Height * 2))
+            {
+                for (int y = 0; y < square.Height; y++)
+                    for (int x = 0; x < square.Width; x++)
+                        square.SetPixel(x, y, image.GetPixel(x, y / 2));
+                Assert.Equal("HELLO", Reader.Read(square, BarcodeFormat.QR_CODE).Text);
+            }
+        }
+
+        [Fact]
+        public void RotatedWithDpiXTwiceDpiYReadsBack()
+        {
+            var bc = Reader.Make(BarCodeType.JAN13, "490123456789");
+            bc.DpiX = 600;
+            bc.Rotate = Rotate.Rotate90;
+            using (var image = ImageOfScaleSize(bc))
+                Assert.Equal("4901234567894", Reader.Read(image, BarcodeFormat.EAN_13).Text);
+        }
+
+        private static Bitmap ImageOfScaleSize(BarCode bc)
+        {
+            var px = bc.GetScaleSize(Unit.Pixel);
+            var image = (Bitmap)bc.GetBarCodeImage(ImageFormat.Png);
+            Assert.InRange(image.Width, px.Width - 1, px.Width + 1);
+            Assert.InRange(image.Height, px.Height - 1, px.Height + 1);
+            return image;
+        }
+
+        [Fact]
+        public void BlackRatioWidensABarAboutItsCentre()
+        {
+            var bc = new BarCode { Unit = Unit.Millimeter, Zoom = 200, Type = BarCodeType.ITF6, ShowMessage = false, ShowBearer = false, Value = "12345" };
+            int left, right, wideLeft, wideRight;
+            FirstBar(bc, out left, out right);
+            bc.BlackRatio = 150;
+            FirstBar(bc, out wideLeft, out wideRight);
+            Assert.InRange(wideRight - wideLeft, (right - left) * 1.5 - 1, (right - left) * 1.5 + 1);
+            Assert.InRange(wideLeft + wideRight, left + right - 1, left + right + 1);
+        }
+
+        private static void FirstBar(BarCode bc, out int left, out int right)
+        {
+            using (var image = (Bitmap)bc.GetBarCodeImage(ImageFormat.Png))
+            {
+                int y = image.Height / 2;
+                left = 0;
+                while (image.GetPixel(left, y).GetBrightness() >= 0.5)
+                    left++;
+                right = left;
+                while (image.GetPixel(right, y).GetBrightness() < 0.5)
+                    right++;
             }
         }
     }
