@@ -259,8 +259,13 @@ namespace JalvoRia.VBReport.BarCode
                         break;
                 }
             }
+            // An odd count is padded with 29, which in punctuation latches to alpha
             if (v.Count % 2 != 0)
+            {
                 v.Add(29);
+                if (submode == PUNCT)
+                    submode = ALPHA;
+            }
             for (int i = 0; i < v.Count; i += 2)
                 data.Add(v[i] * 30 + v[i + 1]);
             return submode;

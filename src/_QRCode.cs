@@ -51,6 +51,11 @@ namespace JalvoRia.VBReport.BarCode
                 List<int> items = Unescape(value);
                 if (errorNo != ErrorNo.NoError)
                     return;
+                if (!items.Exists(item => item >= 0))
+                {
+                    errorNo = ErrorNo.QRSourceIsEmpty;
+                    return;
+                }
                 if (model1 && items.Exists(item => item < 0))
                 {
                     errorNo = ErrorNo.QRECIAssin;
@@ -172,13 +177,14 @@ namespace JalvoRia.VBReport.BarCode
                 while (low < high)
                 {
                     int mid = (low + high + 1) / 2;
-                    if (20 + Write(items.GetRange(start, mid - start), version, null) <= capacity)
+                    // a cut inside a Kanji pair is tried with the whole pair, so that the bit
+                    // count grows with mid and the largest mid that fits is never inside a pair
+                    int end = (mid < items.Count && IsKanjiTrail(items, start, mid)) ? mid + 1 : mid;
+                    if (20 + Write(items.GetRange(start, end - start), version, null) <= capacity)
                         low = mid;
                     else
                         high = mid - 1;
                 }
-                if (low < items.Count && low > start && IsKanjiTrail(items, start, low))
-                    low--;
                 if (low == start)
                     return null;
                 ends.Add(low);

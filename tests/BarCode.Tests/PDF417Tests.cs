@@ -23,6 +23,7 @@ namespace JalvoRia.VBReport.BarCode.Tests
         [InlineData("Hello, World! a1b2 #$%&'()*+,-./:;<=>?@[\\]^_`{|}~ END")]
         [InlineData("12345678901234567890123456789012345678901234567890123")]
         [InlineData("éèabcdüxyzäö q")]
+        [InlineData("PRICE 5.00 ($);\u001dSMITH")]
         public void TextDigitsAndBytesReadBack(string value)
         {
             var bc = Reader.Make(BarCodeType.PDF417, "x");

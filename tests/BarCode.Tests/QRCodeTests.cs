@@ -92,6 +92,20 @@ namespace JalvoRia.VBReport.BarCode.Tests
         }
 
         [Fact]
+        public void ConnectFillsASymbolWithWholeKanjiPairs()
+        {
+            // 20 + 4 + 8 + 7 x 13 = 123 bits fit the 128 of version 2-H
+            var bc = Model2("x");
+            bc.QRVersion = QRVersion.Version2;
+            bc.QRLevel = QRLevel.LevelH;
+            bc.QRConnect = QRConnect.Connect;
+            bc.BinaryValue = Enumerable.Repeat(new byte[] { 0x8A, 0xBF }, 7).SelectMany(pair => pair).ToArray();
+            var result = Read(bc);
+            Assert.Equal(0, (int)result.ResultMetadata[ResultMetadataType.STRUCTURED_APPEND_SEQUENCE]);
+            Assert.Equal(new string('漢', 7), result.Text);
+        }
+
+        [Fact]
         public void ErrorsOfTheQRSettings()
         {
             Assert.Equal(ErrorNo.QRSourceIsEmpty, Error(bc => bc.BinaryValue = new byte[0]));
@@ -102,6 +116,7 @@ namespace JalvoRia.VBReport.BarCode.Tests
             Assert.Equal(ErrorNo.QRConnectMode, Error(bc => bc.QRConnect = QRConnect.Connect));
             Assert.Equal(ErrorNo.QRTooManySymbol, Error(bc => { bc.QRVersion = QRVersion.Version1; bc.QRConnect = QRConnect.Connect; bc.Value = new string('a', 300); }));
             Assert.Equal(ErrorNo.QRConnectPos, Error(bc => { bc.QRConnect = QRConnect.ConnectAuto; bc.QRSymbolNumber = 1; }));
+            Assert.Equal(ErrorNo.QRSourceIsEmpty, Error(bc => { bc.QREscapeCode = 92; bc.Value = "\\000026"; }));
         }
 
         private static ErrorNo Error(Action<BarCode> set)
