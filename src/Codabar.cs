@@ -550,16 +550,9 @@ namespace JalvoRia.VBReport.BarCode
                     (float)ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, width, dpiX),
                     (float)ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, height, dpiY));
 
-            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
-            {
-                // The size is stored swapped like CalcBarCodeSize, but the fill above uses the
-                // unrotated extent because the rotation is in the transform.
-                double temp = width;
-                width = height;
-                height = temp;
-            }
-            this.barCodeSize = new BarCodeSizeD(width, height);
-            barCodeProp.BarCodeSize = this.barCodeSize;
+            // The size is stored swapped like CalcBarCodeSize, but the fill above uses the
+            // unrotated extent because the rotation is in the transform.
+            StoreSize(width, height);
 
             //display wide
             double foma = 0d;

@@ -268,9 +268,8 @@ namespace JalvoRia.VBReport.BarCode
         /// </summary>
         protected internal override void CalcBarWidth()
         {
-            double dpiX = barCodeProp.DpiX;
-            if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
-                dpiX = barCodeProp.DpiY;
+            double dpiX, dpiY;
+            SizeUnit(out dpiX, out dpiY);
             double w = barCodeProp.InternalBarWidth;
             double cnt = 0;
             for (int i = 0; i < patternSize; i++)
