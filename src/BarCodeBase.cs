@@ -312,6 +312,7 @@ namespace JalvoRia.VBReport.BarCode
             myMatrix.RotateAt(angle, new System.Drawing.PointF((float)(width / 2), (float)(height / 2)), System.Drawing.Drawing2D.MatrixOrder.Append);
             myMatrix.Translate((float)(horz / 2 + printX), (float)(vert / 2 + printY), System.Drawing.Drawing2D.MatrixOrder.Append);
             g.Transform = myMatrix;
+            myMatrix.Dispose();
             // Angle is kept on g for later calls such as DrawString.
             g.Angle = angle;
         }
@@ -406,6 +407,7 @@ namespace JalvoRia.VBReport.BarCode
 
             g.PageUnit = savePageUnit;
             g.Transform = transform;
+            transform.Dispose();
         }
 
         /// <summary>

@@ -326,9 +326,7 @@ namespace JalvoRia.VBReport.BarCode
 			set
 			{
 				zoom = value;
-				// This is integer division, so zoom 85 gives point 8, unlike the constructor's 8.0
-				// for 80.
-				point = zoom / 10;
+				point = zoom / 10.0;
 			}
 		}
 
@@ -1388,9 +1386,9 @@ namespace JalvoRia.VBReport.BarCode
 
 			set
 			{
-				// The font that was held is disposed, including the one the constructor made.
-				// Assigning the same instance disposes the font that is then kept.
-				if (font != null)
+				// The font that was held is disposed, including the one the constructor made, unless
+				// the same instance is assigned again.
+				if (font != null && font != value)
 				{
 					font.Dispose();
 				}

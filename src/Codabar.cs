@@ -604,6 +604,7 @@ namespace JalvoRia.VBReport.BarCode
 
             g.PageUnit = savePageUnit;
             g.Transform = transform;
+            transform.Dispose();
         }
 
         /**

@@ -31,8 +31,8 @@ namespace JalvoRia.VBReport.BarCode
 		/// <param name="resolution"></param>
 		public static double ConvertGraphicsUnit(GraphicsUnit sourceUnit, JalvoRia.VBReport.BarCode.Unit destinationUnit, double value, double resolution)
 		{
-			// Display is converted with the point factor, 72 per inch. GraphicsUnit values not
-			// listed, such as World, return the value unchanged.
+			// Display is taken as 1/75 inch. GraphicsUnit values not listed, such as World,
+			// return the value unchanged.
 			switch (sourceUnit)
 			{
 				case GraphicsUnit.Pixel: // ピクセル
@@ -44,7 +44,7 @@ namespace JalvoRia.VBReport.BarCode
 				case GraphicsUnit.Point: // ポイント
 					return ConvertFromPoint(destinationUnit, value, resolution);
 				case GraphicsUnit.Display:
-					return ConvertFromPoint(destinationUnit, value, resolution);
+					return ConvertFromDisplay(destinationUnit, value, resolution);
 				case GraphicsUnit.Document: // ドキュメント単位（1/300インチ）
 					return ConvertFromDocument(destinationUnit,	value, resolution);
 				default:

@@ -54,6 +54,11 @@ namespace JalvoRia.VBReport.BarCode.Tests
             }
             bc.Point = 11.5;
             Assert.NotNull(bc.GetBarCodeImage(ImageFormat.Png));
+            // Zoom sets the Point as Zoom / 10, fraction kept.
+            bc.Point = 8.5;
+            double width = bc.GetScaleSize(Unit.Millimeter).Width;
+            bc.Zoom = 85;
+            Assert.Equal(width, bc.GetScaleSize(Unit.Millimeter).Width);
         }
 
         /// <summary>
