@@ -4,12 +4,12 @@ using System.Drawing;
 namespace JalvoRia.VBReport.BarCode
 {
     /// <summary>
-    /// Class for "Codabar" barcode."
+    /// Class for "Codabar" barcode.
     /// </summary>
     internal class Codabar : BarCodeBase
     {
         /// <summary>
-        /// Constructon method
+        /// Constructor
         /// </summary>
         /// <param name="barCodeProp">BarCodeProperties</param>
         public Codabar(BarCodeProperties barCodeProp)
@@ -275,7 +275,7 @@ namespace JalvoRia.VBReport.BarCode
             return charValue[i].ch;
         }
         /// <summary>
-        /// Element initialized  with the Bar width calculated.
+        /// Element initialized with the Bar width calculated.
         /// </summary>
         protected internal override void CalcBarWidth()
         {

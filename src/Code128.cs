@@ -9,7 +9,7 @@ namespace JalvoRia.VBReport.BarCode
     internal class Code128 : BarCodeBase
     {
         /// <summary>
-        /// Constructon method
+        /// Constructor
         /// </summary>
         /// <param name="barCodeProp">BarCodeProperties</param>
         public Code128(BarCodeProperties barCodeProp)

@@ -7,7 +7,7 @@ namespace JalvoRia.VBReport.BarCode
     internal class Code39 : Codabar
     {
         /// <summary>
-        /// Constructon method
+        /// Constructor
         /// </summary>
         /// <param name="barCodeProp">BarCodeProperties</param>
         public Code39(BarCodeProperties barCodeProp)

@@ -8,7 +8,7 @@ namespace JalvoRia.VBReport.BarCode
     internal class CustomerBarCode : BarCodeBase
     {
         /// <summary>
-        /// Constructon method
+        /// Constructor
         /// </summary>
         /// <param name="barCodeProp">BarCodeProperties</param>
         public CustomerBarCode(BarCodeProperties barCodeProp)

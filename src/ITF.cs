@@ -8,7 +8,7 @@ namespace JalvoRia.VBReport.BarCode
     internal class ITF : BarCodeBase
     {
         /// <summary>
-        /// Constructon method
+        /// Constructor
         /// </summary>
         /// <param name="barCodeProp">BarCodeProperties</param>
         public ITF(BarCodeProperties barCodeProp)

@@ -9,7 +9,7 @@ namespace JalvoRia.VBReport.BarCode
     internal class PDF417 : BarCodeBase
     {
         /// <summary>
-        /// Constructon method
+        /// Constructor
         /// </summary>
         /// <param name="barCodeProp">BarCodeProperties</param>
         public PDF417(BarCodeProperties barCodeProp)

@@ -6,7 +6,7 @@ namespace JalvoRia.VBReport.BarCode
     internal class UPCA : JANCode
     {
         /// <summary>
-        /// Constructon method
+        /// Constructor
         /// </summary>
         /// <param name="barCodeProp">BarCodeProperties</param>
         public UPCA(BarCodeProperties barCodeProp)

@@ -7,7 +7,7 @@ namespace JalvoRia.VBReport.BarCode
     internal class UPCE : JANCode
     {
         /// <summary>
-        /// Constructon method
+        /// Constructor
         /// </summary>
         /// <param name="barCodeProp">BarCodeProperties</param>
         public UPCE(BarCodeProperties barCodeProp)

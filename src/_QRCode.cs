@@ -10,7 +10,7 @@ namespace JalvoRia.VBReport.BarCode
     internal class _QRCode : BarCodeBase
     {
         /// <summary>
-        /// Constructon method
+        /// Constructor
         /// </summary>
         /// <param name="barCodeProp">BarCodeProperties</param>
         public _QRCode(BarCodeProperties barCodeProp)
