@@ -172,7 +172,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				errorNo = ErrorNo.NoError;
 
-				if ((int)value < 0 || (int)value > 15)
+				if (value < BarCodeType.JAN13 || value > BarCodeType.PDF417)
 				{
 					errorNo = ErrorNo.Type;
 					return;
@@ -197,7 +197,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				errorNo = ErrorNo.NoError;
 
-				if ((int)value < 0 || (int)value > 12)
+				if (value < BarCodeType.JAN13 || value > BarCodeType.GS1Fixed)
 				{
 					errorNo = ErrorNo.Type;
 					return;
@@ -224,7 +224,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				errorNo = ErrorNo.NoError;
 
-				if ((int)value < 0 || (int)value > 3)
+				if (value < Unit.Pixel || value > Unit.Point)
 				{
 					errorNo = ErrorNo.Unit;
 					return;
@@ -277,7 +277,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				errorNo = ErrorNo.NoError;
 
-				if ((int)value < 0 || (int)value > 3)
+				if (value < Unit.Pixel || value > Unit.Point)
 				{
 					errorNo = ErrorNo.Unit;
 					return;
@@ -371,7 +371,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				errorNo = ErrorNo.NoError;
 
-				if ((int)value < 0 || (int)value > 3)
+				if (value < Rotate.Rotate0 || value > Rotate.Rotate270)
 				{
 					errorNo = ErrorNo.Rotate;
 					return;
@@ -416,40 +416,32 @@ namespace JalvoRia.VBReport.BarCode
 
 				if (rotate == Rotate.Rotate0 || rotate == Rotate.Rotate180)
 				{
-					var iMillimeter = 0.0;
 					if (element != 0)
 					{
-						iMillimeter = InternalElement;
-						Element = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, iMillimeter, value);
+						Element = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, InternalElement, value);
 					}
 					if (charGap != 0)
 					{
-						iMillimeter = InternalCharGap;
-						CharGap = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, iMillimeter, value);
+						CharGap = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, InternalCharGap, value);
 					}
 					if (quiet != 0)
 					{
-						iMillimeter = InternalQuiet;
-						Quiet = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, iMillimeter, value);
+						Quiet = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, InternalQuiet, value);
 					}
 					if (barWidth != 0)
 					{
-						iMillimeter = InternalBarWidth;
-						BarWidth = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, iMillimeter, value);
+						BarWidth = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, InternalBarWidth, value);
 					}
 				}
 				else
 				{
-					var iMillimeter = 0.0;
 					if (barHeight != 0)
 					{
-						iMillimeter = InternalBarHeight;
-						BarHeight = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, iMillimeter, value);
+						BarHeight = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, InternalBarHeight, value);
 					}
 					if (charSize != 0)
 					{
-						iMillimeter = InternalCharSize;
-						CharSize = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, iMillimeter, value);
+						CharSize = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, InternalCharSize, value);
 					}
 				}
 
@@ -479,40 +471,32 @@ namespace JalvoRia.VBReport.BarCode
 				// Same as DpiX with the axes swapped.
 				if (rotate == Rotate.Rotate0 || rotate == Rotate.Rotate180)
 				{
-					var iMillimeter = 0.0;
 					if (barHeight != 0)
 					{
-						iMillimeter = InternalBarHeight;
-						BarHeight = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, iMillimeter, value);
+						BarHeight = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, InternalBarHeight, value);
 					}
 					if (charSize != 0)
 					{
-						iMillimeter = InternalCharSize;
-						CharSize = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, iMillimeter, value);
+						CharSize = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, InternalCharSize, value);
 					}
 				}
 				else
 				{
-					var iMillimeter = 0.0;
 					if (element != 0)
 					{
-						iMillimeter = InternalElement;
-						Element = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, iMillimeter, value);
+						Element = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, InternalElement, value);
 					}
 					if (charGap != 0)
 					{
-						iMillimeter = InternalCharGap;
-						CharGap = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, iMillimeter, value);
+						CharGap = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, InternalCharGap, value);
 					}
 					if (quiet != 0)
 					{
-						iMillimeter = InternalQuiet;
-						Quiet = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, iMillimeter, value);
+						Quiet = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, InternalQuiet, value);
 					}
 					if (barWidth != 0)
 					{
-						iMillimeter = InternalBarWidth;
-						BarWidth = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, iMillimeter, value);
+						BarWidth = ConvertUnits.ConvertUnit(Unit.Millimeter, unit, InternalBarWidth, value);
 					}
 				}
 
@@ -916,7 +900,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				errorNo = ErrorNo.NoError;
 
-				if ((int)value < 0 || (int)value > 6)
+				if (value < CheckPattern.Modulus16 || value > CheckPattern.Runes)
 				{
 					errorNo = ErrorNo.CheckPattern;
 					return;
@@ -938,7 +922,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				errorNo = ErrorNo.NoError;
 
-				if ((int)value < 0 || (int)value > 3)
+				if (value < Codeset.Auto || value > Codeset.C)
 				{
 					errorNo = ErrorNo.CodeSet;
 					return;
@@ -988,7 +972,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				errorNo = ErrorNo.NoError;
 
-				if ((int)value < 1 || (int)value > 2)
+				if (value < QRModel.Model1 || value > QRModel.Model2)
 				{
 					errorNo = ErrorNo.QRModel;
 					return;
@@ -996,7 +980,7 @@ namespace JalvoRia.VBReport.BarCode
 
 				// Model1 allows versions up to 14 only, so the model cannot change while a larger
 				// version is set.
-				if (value == QRModel.Model1 && (int)qrVersion > 14)
+				if (value == QRModel.Model1 && qrVersion > QRVersion.Version14)
 				{
 					errorNo = ErrorNo.QRModel;
 					return;
@@ -1017,13 +1001,13 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				errorNo = ErrorNo.NoError;
 
-				if ((int)value < 0 || (int)value > 40)
+				if (value < QRVersion.VersionAuto || value > QRVersion.Version40)
 				{
 					errorNo = ErrorNo.QRVersion;
 					return;
 				}
 
-				if (qrModel == QRModel.Model1 && (int)value > 14)
+				if (qrModel == QRModel.Model1 && value > QRVersion.Version14)
 				{
 					errorNo = ErrorNo.QRVersion;
 					return;
@@ -1059,7 +1043,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				errorNo = ErrorNo.NoError;
 
-				if ((int)value < 0 || (int)value > 3)
+				if (value < QRLevel.LevelL || value > QRLevel.LevelH)
 				{
 					errorNo = ErrorNo.QRLevel;
 					return;
@@ -1081,7 +1065,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				errorNo = ErrorNo.NoError;
 
-				if ((int)value < 0 || (int)value > 8)
+				if (value < QRMask.MaskAuto || value > QRMask.Mask7)
 				{
 					errorNo = ErrorNo.QRMask;
 					return;
@@ -1103,7 +1087,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				errorNo = ErrorNo.NoError;
 
-				if ((int)value < 0 || (int)value > 2)
+				if (value < QRConnect.NotConnect || value > QRConnect.ConnectAuto)
 				{
 					errorNo = ErrorNo.QRConnect;
 					return;
@@ -1161,7 +1145,7 @@ namespace JalvoRia.VBReport.BarCode
 			{
 				errorNo = ErrorNo.NoError;
 
-				if ((int)value < 0 || (int)value > 1)
+				if (value < PDFModel.Default || value > PDFModel.Truncated)
 				{
 					errorNo = ErrorNo.PDFModel;
 					return;
@@ -1393,7 +1377,6 @@ namespace JalvoRia.VBReport.BarCode
 					font.Dispose();
 				}
 
-				font = null;
 				font = value;
 			}
 		}
