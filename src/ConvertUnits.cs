@@ -87,13 +87,13 @@ namespace JalvoRia.VBReport.BarCode
 			switch (sourceUnit)
 			{
 				case Unit.Pixel: // ピクセル
-					return ConvertFromPixel2(destinationUnit, value, resolution);
+					return ConvertFromPixel(destinationUnit, value, resolution);
 				case Unit.Millimeter: // ミリメータ
-					return ConvertFromMillimeter2(destinationUnit, value, resolution, true);
+					return ConvertFromMillimeter(destinationUnit, value, resolution, true);
 				case Unit.Inch: // インチ
 					return ConvertFromInch(destinationUnit, value, resolution);
 				case Unit.Point: // ポイント
-					return ConvertFromPoint2(destinationUnit, value, resolution, true);
+					return ConvertFromPoint(destinationUnit, value, resolution, true);
 				default:
 					return value;
 			}
@@ -107,13 +107,13 @@ namespace JalvoRia.VBReport.BarCode
 			switch (sourceUnit)
 			{
 				case Unit.Pixel: // ピクセル
-					return ConvertFromPixel2(destinationUnit, value, resolution);
+					return ConvertFromPixel(destinationUnit, value, resolution);
 				case Unit.Millimeter: // ミリメータ
-					return ConvertFromMillimeter2(destinationUnit, value, resolution, reCalc);
+					return ConvertFromMillimeter(destinationUnit, value, resolution, reCalc);
 				case Unit.Inch: // インチ
 					return ConvertFromInch(destinationUnit, value, resolution);
 				case Unit.Point: // ポイント
-					return ConvertFromPoint2(destinationUnit, value, resolution, reCalc);
+					return ConvertFromPoint(destinationUnit, value, resolution, reCalc);
 				default:
 					return value;
 			}
@@ -156,21 +156,6 @@ namespace JalvoRia.VBReport.BarCode
 					return value;
 			}
 		}
-		private static double ConvertFromPixel2(Unit unit, double value, double resolution)
-		{
-			double r = resolution;
-			switch (unit)
-			{
-				case Unit.Millimeter:
-					return value * 25.4	/ r;
-				case Unit.Inch: 
-					return value / r;
-				case Unit.Point:
-					return value * 72 / r;
-				default:
-					return value;
-			}
-		}
 		/// <summary>
 		/// 指定ユニットの値への変換（ミリメータ）
 		/// </summary>
@@ -194,7 +179,7 @@ namespace JalvoRia.VBReport.BarCode
 					return value;
 			}
 		}
-		private static double ConvertFromMillimeter2(Unit unit, double value, double resolution,	bool reCalc)
+		private static double ConvertFromMillimeter(Unit unit, double value, double resolution,	bool reCalc)
 		{
 			switch (unit)
 			{
@@ -256,7 +241,7 @@ namespace JalvoRia.VBReport.BarCode
 					return value;
 			}
 		}
-		private static double ConvertFromPoint2(Unit unit, double value, double resolution, bool reCalc)
+		private static double ConvertFromPoint(Unit unit, double value, double resolution, bool reCalc)
 		{
 			switch (unit)
 			{
