@@ -115,7 +115,7 @@ namespace JalvoRia.VBReport.BarCode
             barCodeProp.Zoom = zoom;
 
             // 標準サイズは 0.33mm
-            double BARWIDTH = ((double)0.33);
+            const double BARWIDTH = 0.33;
             // Out-of-range zoom is clamped to 50 to 200 and an error is recorded. Values above 120
             // set 200 only inside this out-of-range branch, so they only ever apply above 200.
             if (zoom < 50 || zoom > 200)
@@ -135,7 +135,7 @@ namespace JalvoRia.VBReport.BarCode
                 double xPitch = barCodeProp.DpiX;
                 if (barCodeProp.Rotate == Rotate.Rotate90 || barCodeProp.Rotate == Rotate.Rotate270)
                     xPitch = barCodeProp.DpiY;
-                double barWidth = BARWIDTH * (double)barCodeProp.Zoom / 100d;				// バー幅を求める
+                double barWidth = BARWIDTH * barCodeProp.Zoom / 100d;				// バー幅を求める
                 // In pixel units the bar width is snapped to whole dots, at least one. For
                 // example, 0.33 mm at 300 dpi is 3.9 dots, which becomes 3.
                 int nDot = (int)(barWidth / (25.4 / xPitch));						// 標準サイズのバー幅をドットに変換
@@ -207,13 +207,12 @@ namespace JalvoRia.VBReport.BarCode
 
             double horz = 0.33 * barCodeProp.Zoom / 100d;
             // The default height is 22.86 mm at 100% zoom, scaled by zoom.
-            double height = barCodeProp.BarHeight != 0d ? barCodeProp.InternalBarHeight : (22.86 * (double)barCodeProp.Zoom / 100d);
+            double height = barCodeProp.BarHeight != 0d ? barCodeProp.InternalBarHeight : (22.86 * barCodeProp.Zoom / 100d);
             if (barCodeProp.ShowMessage)
             {
                 height += autoCharHeight + 0.3 * barCodeProp.Zoom / 100d;
             }
-            double width;
-            width = patternSize * horz;
+            double width = patternSize * horz;
             return StoreSize(width, height);
         }
         /// <summary>
@@ -234,7 +233,7 @@ namespace JalvoRia.VBReport.BarCode
 
             // 文字サイズの算出(文字のサイズは180度回転して計算する)
             double charSize = ConvertUnits.InternalConvertUnit(Unit.Point, Unit.Millimeter,
-                (double)barCodeProp.Font.Size, dpiY);
+                barCodeProp.Font.Size, dpiY);
             double size = ConvertUnits.ConvertFromFontSize(barCodeProp.Font);
             return charSize * size;
         }
@@ -320,7 +319,7 @@ namespace JalvoRia.VBReport.BarCode
 
         #region プライベート
 
-        protected void FillRectangle(BarCodeGraphics g, double sx, double sy, double ex, double ey, Unit unit, double dpiX, double dpiY)
+        protected void FillRectangle(BarCodeGraphics g, double x, double y, double width, double height, Unit unit, double dpiX, double dpiY)
         {
             // 1ドットバーコード以外はワイドバー・ワイドスペースを補正
             Boolean blackRatioEnable = true;
@@ -341,13 +340,12 @@ namespace JalvoRia.VBReport.BarCode
             if (blackRatioEnable && unit == Unit.Millimeter && barCodeProp.BlackRatio != 100)
             {
                 // 指定BLACK RATIO
-                double sub = ex * (barCodeProp.BlackRatio - 100) / 100;
-                double halfSub = (sub / 2.0);
-                sx -= halfSub;
-                ex += sub;
+                double sub = width * (barCodeProp.BlackRatio - 100) / 100;
+                x -= sub / 2;
+                width += sub;
             }
 
-            RectangleF rect = new RectangleF((float)sx, (float)sy, (float)ex, (float)ey);
+            RectangleF rect = new RectangleF((float)x, (float)y, (float)width, (float)height);
             g.FillRectangle(barCodeProp.BarColorBrush, rect);
         }
 
@@ -360,7 +358,6 @@ namespace JalvoRia.VBReport.BarCode
             g.TextRenderingHint = this.barCodeProp.TextRenderingHint;
             g.DrawString(s, font, barCodeProp.BarColorBrush, point);
             font.Dispose();
-            font = null;
         }
 
         protected void DrawDemoString(BarCodeGraphics g, double sx, double sy, Boolean display)

@@ -70,20 +70,16 @@ namespace JalvoRia.VBReport.BarCode
 			}
 		}
 
-		/// <summary>
-		/// The last two values are passed through as given. Graphics.FillRectangle reads them as
-		/// width and height.
-		/// </summary>
-		public void FillRectangle(Brush brush, float sx, float sy, float ex, float ey)
+		public void FillRectangle(Brush brush, float x, float y, float width, float height)
 		{
 			switch (graphicsMode)
 			{
 				case GraphicsMode.emf:
 				case GraphicsMode.Graphics:
-					graphics.FillRectangle(brush, sx, sy, ex, ey);
+					graphics.FillRectangle(brush, x, y, width, height);
 					break;
 				case GraphicsMode.SVG:
-					svgGraphics.FillRectangle(brush, sx, sy, ex, ey);
+					svgGraphics.FillRectangle(brush, x, y, width, height);
 					break;
 				default:
 					break;
