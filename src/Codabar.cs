@@ -39,15 +39,15 @@ namespace JalvoRia.VBReport.BarCode
                     if (barCodeProp.CheckCharMode)
                         length++;
                     int i;
-                    char[] tmpPtr = new char[length];
+                    char[] chars = new char[length];
 
-                    tmpPtr[0] = barCodeProp.StartChar;
-                    value.CopyTo(0, tmpPtr, 1, value.Length);
+                    chars[0] = barCodeProp.StartChar;
+                    value.CopyTo(0, chars, 1, value.Length);
                     if (barCodeProp.CheckCharMode)
-                        tmpPtr[length - 2] = this.SetCheckChar(value);
-                    tmpPtr[length - 1] = barCodeProp.StopChar;
+                        chars[length - 2] = this.SetCheckChar(value);
+                    chars[length - 1] = barCodeProp.StopChar;
                     //StartChar + value + CheckChar + StopChar
-                    barCodeString = new string(tmpPtr, 0, length);
+                    barCodeString = new string(chars, 0, length);
                     // This pass only validates. An unknown character runs the search to the '\0'
                     // sentinel and flags an error, but encoding still goes on.
                     foreach (char ch in barCodeString)
@@ -60,8 +60,8 @@ namespace JalvoRia.VBReport.BarCode
                             errorNo = ErrorNo.Value;
                         }
                     }
-                    int pos1, j;
-                    pos1 = j = 0;
+                    int pos, j;
+                    pos = j = 0;
                     // Each character takes 7 elements plus one gap, so the array holds length * 8
                     // entries. patternSize leaves out the final gap, so loops over patternSize
                     // skip it. For example, 5 characters give 40 entries and patternSize 39.
@@ -87,29 +87,29 @@ namespace JalvoRia.VBReport.BarCode
                             {
                                 if ((barCode[i].dat & b) != 0)
                                 {
-                                    barCodePattern[pos1++] = (byte)ElementType.WideBar;
+                                    barCodePattern[pos++] = (byte)ElementType.WideBar;
                                 }
                                 else
                                 {
-                                    barCodePattern[pos1++] = (byte)ElementType.Bar;
+                                    barCodePattern[pos++] = (byte)ElementType.Bar;
                                 }
                             }
                             else
                             {
                                 if ((barCode[i].dat & b) != 0)
                                 {
-                                    barCodePattern[pos1++] = (byte)ElementType.WideSpace;
+                                    barCodePattern[pos++] = (byte)ElementType.WideSpace;
                                 }
                                 else
                                 {
-                                    barCodePattern[pos1++] = (byte)ElementType.Space;
+                                    barCodePattern[pos++] = (byte)ElementType.Space;
                                 }
                             }
                             b <<= 1;
                         }
                         // A gap separates characters. Its width comes from the CharGap setting
                         // when drawing.
-                        barCodePattern[pos1++] = (byte)ElementType.Gap;
+                        barCodePattern[pos++] = (byte)ElementType.Gap;
                     }
                 }
                 catch
@@ -172,7 +172,7 @@ namespace JalvoRia.VBReport.BarCode
             int n, i;
             int code = 0;
 
-            char[] chData = new char[(int)(len + 1)];
+            char[] chData = new char[len + 1];
 
             n = 0;
             // Non-digits are dropped before weighting. The length check above still uses the
@@ -288,35 +288,35 @@ namespace JalvoRia.VBReport.BarCode
             // The requested total width is divided into narrow-element units below.
             double w = barCodeProp.InternalBarWidth;
 
-            double qz = 0;
+            double element = 0;
             int nWide = 0;
-            int nSpace = 0;
+            int nGap = 0;
             for (int i = 0; i < patternSize; i++)
             {
                 if (barCodePattern[i] == (byte)ElementType.WideBar || barCodePattern[i] == (byte)ElementType.WideSpace)
                     nWide++;
                 if (barCodePattern[i] == (byte)ElementType.Gap)
-                    nSpace++;
+                    nGap++;
             }
             // The unit count is narrow elements plus the extra width of wide ones. For example, at
             // ratio 3 each wide element counts as 3 units.
-            double cnt = patternSize - nSpace + (nWide * (barCodeProp.BarRatio - 1));
+            double cnt = patternSize - nGap + (nWide * (barCodeProp.BarRatio - 1));
             if (barCodeProp.CharGap == 0d)
-                cnt += (double)(barCodeString.Length - 1);
+                cnt += barCodeString.Length - 1;
             else
                 w -= barCodeProp.InternalCharGap * (barCodeString.Length - 1);
             if (barCodeProp.Quiet == 0)
             {
                 // This is a trial unit size, with 5.08 mm held back for two 2.54 mm quiet zones.
-                qz = (w - 5.08) / cnt;
+                element = (w - 5.08) / cnt;
 
-                if (qz < 0.254)    // 10 dot 以下の場合クワイエットゾーンを外す
+                if (element < 0.254)    // 10 dot 以下の場合クワイエットゾーンを外す
                 {
                     // If the unit would be too narrow, the 5.08 mm is removed from the width and
                     // no quiet-zone units are added to the count.
                     w -= 5.08;
                 }
-                if (qz >= 0.254)
+                if (element >= 0.254)
                 {
                     // Otherwise the quiet zones become 10 units each side, matching the w * 10
                     // default used when drawing.
@@ -326,23 +326,23 @@ namespace JalvoRia.VBReport.BarCode
             else
                 w -= barCodeProp.InternalQuiet * 2d;
 
-            qz = w / cnt;
-            if (qz <= 0)
-                qz = 0.191;
+            element = w / cnt;
+            if (element <= 0)
+                element = 0.191;
             else if (barCodeProp.Unit == Unit.Pixel)
             {
                 // The unit is never allowed below one device pixel. Non-pixel units are judged at
                 // 96 dpi.
-                if (ConvertUnits.InternalConvertUnit(Unit.Millimeter, Unit.Pixel, qz, dpiX) < 1.0f)
-                    qz = ConvertUnits.InternalConvertUnit(Unit.Pixel, Unit.Millimeter, 1, dpiX);
+                if (ConvertUnits.InternalConvertUnit(Unit.Millimeter, Unit.Pixel, element, dpiX) < 1.0f)
+                    element = ConvertUnits.InternalConvertUnit(Unit.Pixel, Unit.Millimeter, 1, dpiX);
             }
             else
             {
-                if (ConvertUnits.InternalConvertUnit(Unit.Millimeter, Unit.Pixel, qz, 96f) < 1.0f)
-                    qz = ConvertUnits.InternalConvertUnit(Unit.Pixel, Unit.Millimeter, 1, 96f);
+                if (ConvertUnits.InternalConvertUnit(Unit.Millimeter, Unit.Pixel, element, 96f) < 1.0f)
+                    element = ConvertUnits.InternalConvertUnit(Unit.Pixel, Unit.Millimeter, 1, 96f);
             }
 
-            barCodeProp.Element = ConvertUnits.ConvertUnit(Unit.Millimeter, barCodeProp.Unit, qz, dpiX);
+            barCodeProp.Element = ConvertUnits.ConvertUnit(Unit.Millimeter, barCodeProp.Unit, element, dpiX);
         }
 
 
@@ -366,25 +366,25 @@ namespace JalvoRia.VBReport.BarCode
             // Values are truncated to whole pixels, so the reported width matches what pixel
             // drawing would produce.
             int w = (int)ConvertUnits.InternalConvertUnit(Unit.Millimeter, Unit.Pixel, barCodeProp.InternalElement, dpiX);
-            int h = ((barCodeProp.InternalCharGap) == 0d) ? w : (int)ConvertUnits.InternalConvertUnit(Unit.Millimeter, Unit.Pixel, barCodeProp.InternalCharGap, dpiX);
+            int gap = ((barCodeProp.InternalCharGap) == 0d) ? w : (int)ConvertUnits.InternalConvertUnit(Unit.Millimeter, Unit.Pixel, barCodeProp.InternalCharGap, dpiX);
             // The default quiet zone is the larger of 2.54 mm in pixels and 10 units. For example,
             // at 254 dpi this is max(25.4, 10w).
             int qz = ((barCodeProp.InternalQuiet) == 0d) ? (int)(Math.Max((2.54 * dpiX) / 25.4, w * 10)) : (int)ConvertUnits.InternalConvertUnit(Unit.Millimeter, Unit.Pixel, barCodeProp.InternalQuiet, dpiX);
             int nWide = 0;
-            int nSpace = 0;
+            int nGap = 0;
             for (int i = 0; i < patternSize; i++)
             {
                 if (barCodePattern[i] == (byte)ElementType.WideBar || barCodePattern[i] == (byte)ElementType.WideSpace)
                     nWide++;
                 if (barCodePattern[i] == (byte)ElementType.Gap)
-                    nSpace++;
+                    nGap++;
             }
 
             // The total is narrow units plus wide extras, two quiet zones, and one gap width per
             // gap.
-            double cnt = ((patternSize - nSpace) + (nWide * (barCodeProp.BarRatio - 1))) * w + qz * 2 + (h * nSpace);
+            double symbolWidth = ((patternSize - nGap) + (nWide * (barCodeProp.BarRatio - 1))) * w + qz * 2 + (gap * nGap);
 
-            double sw = cnt * 25.4 / dpiX;
+            double sw = symbolWidth * 25.4 / dpiX;
             double sh;
 
             //size(ウインドウサイズ)を決める場合
@@ -430,14 +430,14 @@ namespace JalvoRia.VBReport.BarCode
             }
 
             int i;
-            int nMoto, nKou;
-            nMoto = nKou = 0;
+            int nWide, nGap;
+            nWide = nGap = 0;
             for (i = 0; i < patternSize; i++)
             {
                 if (barCodePattern[i] == (byte)ElementType.WideBar || barCodePattern[i] == (byte)ElementType.WideSpace)
-                    nMoto++;
+                    nWide++;
                 if (barCodePattern[i] == (byte)ElementType.Gap)
-                    nKou++;
+                    nGap++;
             }
 
             double dpiX = barCodeProp.DpiX;
@@ -456,26 +456,26 @@ namespace JalvoRia.VBReport.BarCode
             else
                 w = ConvertUnits.InternalConvertUnit(Unit.Pixel, Unit.Millimeter, w, dpiX);
 
-            double h = (barCodeProp.CharGap == 0d) ? (w) : barCodeProp.InternalCharGap;
+            double gap = (barCodeProp.CharGap == 0d) ? (w) : barCodeProp.InternalCharGap;
             double qz = (barCodeProp.Quiet == 0d) ? (Math.Max(2.54, w * 10)) : barCodeProp.InternalQuiet;
             // A caption height is clamped to at least 0.352778 mm, which is one point. Zero or
             // negative means auto, which is 8 units high. The font is rebuilt to the chosen
             // height, and the later size sums read it back.
             double autoCharHeight = CalcCharHeight(w * 8, dpiY);
 
-            double cnt = ((patternSize - nKou) + (nMoto * (barCodeProp.BarRatio - 1))) * w + qz * 2 + (h * nKou);
+            double symbolWidth = ((patternSize - nGap) + (nWide * (barCodeProp.BarRatio - 1))) * w + qz * 2 + (gap * nGap);
             // The default bar height is 15% of the total width but never below 5 mm.
-            double foy = barCodeProp.BarHeight != 0d ? barCodeProp.InternalBarHeight : (Math.Max(5d, cnt * 0.15));
+            double height = barCodeProp.BarHeight != 0d ? barCodeProp.InternalBarHeight : (Math.Max(5d, symbolWidth * 0.15));
 
             if (barCodeProp.ShowMessage)
             {
-                foy += autoCharHeight;
+                height += autoCharHeight;
             }
 
             //size(ウインドウサイズ)を決める場合
             // This is stored swapped for rotation, and GetScaleSize and Draw read it back that
             // way.
-            return StoreSize(cnt, foy);
+            return StoreSize(symbolWidth, height);
         }
 
         /// <summary>
@@ -491,7 +491,7 @@ namespace JalvoRia.VBReport.BarCode
             System.Drawing.Drawing2D.Matrix transform = g.Transform;
             base.Draw(g, display);
 
-            int pos2 = 0;
+            int top = 0;
             double dpiX, dpiY;
             SizeUnit(out dpiX, out dpiY);
             Unit unit = Unit.Pixel;
@@ -507,13 +507,13 @@ namespace JalvoRia.VBReport.BarCode
                 dpiY = g.DpiY;
                 unit = Unit.Millimeter;
             }
-            int nMoto = 0, nKou = 0;
+            int nWide = 0, nGap = 0;
             for (i = 0; i < patternSize; i++)
             {
                 if (barCodePattern[i] == (byte)ElementType.WideBar || barCodePattern[i] == (byte)ElementType.WideSpace)
-                    nMoto++;
+                    nWide++;
                 if (barCodePattern[i] == (byte)ElementType.Gap)
-                    nKou++;
+                    nGap++;
             }
             // The caption height in pixels is used here as the font size for DrawString.
             int charHeight = (int)ConvertUnits.InternalConvertUnit(Unit.Millimeter, Unit.Pixel, this.charHeight, dpiY);
@@ -521,8 +521,8 @@ namespace JalvoRia.VBReport.BarCode
             double size = ConvertUnits.ConvertFromFontSize(barCodeProp.Font);
             double charSize = barCodeProp.Font.Size * size;
             double autoCharHeight = ConvertUnits.ConvertGraphicsUnit(GraphicsUnit.Point, unit, charSize, dpiY);
-            // Quiet部分
-            double quietHeight = (autoCharHeight / 8d) * 5;
+            // 1 文字の幅 (行の高さの 5/8)
+            double charWidth = (autoCharHeight / 8d) * 5;
             if (!barCodeProp.ShowMessage)
                 autoCharHeight = 0;
 
@@ -531,21 +531,21 @@ namespace JalvoRia.VBReport.BarCode
             // appear.
             if (unit == Unit.Pixel && (int)w == 0)
                 w = 1;
-            double h = (barCodeProp.CharGap == 0d) ? (w) : ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, barCodeProp.InternalCharGap, dpiX);
-            if (unit == Unit.Pixel && (int)h == 0)
-                h = 1;
+            double gap = (barCodeProp.CharGap == 0d) ? (w) : ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, barCodeProp.InternalCharGap, dpiX);
+            if (unit == Unit.Pixel && (int)gap == 0)
+                gap = 1;
             double qz = (barCodeProp.Quiet == 0d) ? (Math.Max(ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, 2.54, dpiX), w * 10)) : ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, barCodeProp.InternalQuiet, dpiX);
-            double cnt = (((patternSize - nKou) + (nMoto * (barCodeProp.BarRatio - 1))) * w + qz * 2 + (h * nKou));
-            double foy;
+            double symbolWidth = (((patternSize - nGap) + (nWide * (barCodeProp.BarRatio - 1))) * w + qz * 2 + (gap * nGap));
+            double barHeight;
             if (barCodeProp.BarHeight != 0d)
-                foy = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, barCodeProp.InternalBarHeight, dpiY);
+                barHeight = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, barCodeProp.InternalBarHeight, dpiY);
             else
-                foy = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, Math.Max(5d, ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, cnt, dpiX) * 0.15), dpiY);
+                barHeight = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, Math.Max(5d, ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, symbolWidth, dpiX) * 0.15), dpiY);
 
             // The width and height are converted to millimetres for the stored size. Below they
             // are converted back to fill the background.
-            double width = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, cnt, dpiX);
-            double height = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, foy + autoCharHeight, dpiY);
+            double width = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, symbolWidth, dpiX);
+            double height = ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, barHeight + autoCharHeight, dpiY);
             g.FillRectangle(barCodeProp.BackColorBrush, 0, 0,
                     (float)ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, width, dpiX),
                     (float)ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, height, dpiY));
@@ -555,29 +555,29 @@ namespace JalvoRia.VBReport.BarCode
             StoreSize(width, height);
 
             //display wide
-            double foma = 0d;
-            pos2 = 0;
+            double offset = 0d;
+            top = 0;
             for (i = 0; i < patternSize; i++)
             {
                 switch ((ElementType)barCodePattern[i])
                 {
                     case ElementType.Bar:
-                        // Each element's x is its index times w, plus foma, the extra width from
+                        // Each element's x is its index times w, plus offset, the extra width from
                         // earlier wide elements and gaps, plus the left quiet zone.
-                        this.FillRectangle(g, i * w + foma + qz, pos2, w, foy, unit, dpiX, dpiY);
+                        this.FillRectangle(g, i * w + offset + qz, top, w, barHeight, unit, dpiX, dpiY);
                         break;
                     case ElementType.WideSpace:
                         // A wide space draws nothing but moves later elements right by (ratio - 1)
                         // * w.
-                        foma += (w * barCodeProp.BarRatio - w);
+                        offset += (w * barCodeProp.BarRatio - w);
                         break;
                     case ElementType.WideBar:
-                        this.FillRectangle(g, i * w + foma + qz, pos2, w * barCodeProp.BarRatio, foy, unit, dpiX, dpiY);
-                        foma += (w * barCodeProp.BarRatio - w);
+                        this.FillRectangle(g, i * w + offset + qz, top, w * barCodeProp.BarRatio, barHeight, unit, dpiX, dpiY);
+                        offset += (w * barCodeProp.BarRatio - w);
                         break;
                     case ElementType.Gap:
-                        // A gap takes up h instead of w, so only the difference is added.
-                        foma += h - w;
+                        // A gap takes up its own width instead of w, so only the difference is added.
+                        offset += gap - w;
                         break;
                 }
             }
@@ -587,15 +587,15 @@ namespace JalvoRia.VBReport.BarCode
                 int len = barCodeString.Length;
                 // The caption spreads each character evenly over the symbol width without quiet
                 // zones, one slot per framed character, including start, stop and check.
-                double space = ((patternSize - nKou) + (nMoto * (barCodeProp.BarRatio - 1))) * w + (h * nKou);
-                double center = (space / len);
-                foma = qz + ((center - quietHeight) / 2d);
-                double y = foy;
+                double space = ((patternSize - nGap) + (nWide * (barCodeProp.BarRatio - 1))) * w + (gap * nGap);
+                double pitch = (space / len);
+                offset = qz + ((pitch - charWidth) / 2d);
+                double y = barHeight;
                 for (i = 0; i < len; i++)
                 {
                     string charString = barCodeString.Substring(i, 1);
-                    this.DrawString(g, foma, y, charString, 1, unit, dpiX, dpiY, charHeight);
-                    foma += center;
+                    this.DrawString(g, offset, y, charString, 1, unit, dpiX, dpiY, charHeight);
+                    offset += pitch;
                 }
             }
 

@@ -278,10 +278,10 @@ namespace JalvoRia.VBReport.BarCode
                 cnt += 20;
             else
                 w -= barCodeProp.InternalQuiet * 2d;
-            double qz = w / cnt;
-            if (qz <= 0 || ConvertUnits.InternalConvertUnit(Unit.Millimeter, Unit.Pixel, qz, barCodeProp.Unit == Unit.Pixel ? dpiX : 96) < 1.0)
-                qz = ConvertUnits.InternalConvertUnit(Unit.Pixel, Unit.Millimeter, 1, barCodeProp.Unit == Unit.Pixel ? dpiX : 96);
-            barCodeProp.Element = ConvertUnits.ConvertUnit(Unit.Millimeter, barCodeProp.Unit, qz, dpiX);
+            double element = w / cnt;
+            if (element <= 0 || ConvertUnits.InternalConvertUnit(Unit.Millimeter, Unit.Pixel, element, barCodeProp.Unit == Unit.Pixel ? dpiX : 96) < 1.0)
+                element = ConvertUnits.InternalConvertUnit(Unit.Pixel, Unit.Millimeter, 1, barCodeProp.Unit == Unit.Pixel ? dpiX : 96);
+            barCodeProp.Element = ConvertUnits.ConvertUnit(Unit.Millimeter, barCodeProp.Unit, element, dpiX);
         }
 
         /// <summary>
@@ -340,7 +340,7 @@ namespace JalvoRia.VBReport.BarCode
         {
             double w, qz;
             double width = SymbolWidth(unit, dpiX, out w, out qz);
-            double foy = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, barCodeProp.BarHeight != 0d ? barCodeProp.InternalBarHeight
+            double barHeight = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, barCodeProp.BarHeight != 0d ? barCodeProp.InternalBarHeight
                 : Math.Max(5d, ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, width, dpiX) * 0.15), dpiY);
 
             double x = qz;
@@ -350,7 +350,7 @@ namespace JalvoRia.VBReport.BarCode
                 if (unit == Unit.Pixel)
                     ew += ((i & 1) == 0) ? barCodeProp.BlackBarRevision : barCodeProp.WhiteBarRevision;
                 if ((i & 1) == 0)
-                    this.FillRectangle(g, x, 0, ew, foy, unit, dpiX, dpiY);
+                    this.FillRectangle(g, x, 0, ew, barHeight, unit, dpiX, dpiY);
                 x += ew;
             }
 
@@ -365,7 +365,7 @@ namespace JalvoRia.VBReport.BarCode
                     lines = new string[] { "(91)" + s.Substring(2, 6) + "-" + s.Substring(8, 21),
                         s.Substring(29, 1) + "-" + s.Substring(30, 6) + "-" + s.Substring(36, 1) + "-" + s.Substring(37, 6) + "-" + s.Substring(43, 1) };
                 }
-                double y = foy;
+                double y = barHeight;
                 foreach (string line in lines)
                 {
                     // A character is taken as about half as wide as it is high.

@@ -180,14 +180,14 @@ namespace JalvoRia.VBReport.BarCode
             double narrow, wide;
             ElementWidths(unit, dpiX, out narrow, out wide);
             double width = SymbolWidth(narrow, wide);
-            double foy = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit,
+            double barHeight = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit,
                 barCodeProp.BarHeight != 0d ? barCodeProp.InternalBarHeight : (32d * barCodeProp.Zoom / 100d), dpiY);
             double bearer = barCodeProp.ShowBearer ? ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit,
                 ConvertUnits.InternalConvertUnit(unit, Unit.Millimeter, wide * 2, dpiX), dpiY) : 0;
             if (barCodeProp.ShowBearer)
             {
                 this.FillRectangle(g, 0, 0, width, bearer, unit, dpiX, dpiY);
-                this.FillRectangle(g, 0, bearer + foy, width, bearer, unit, dpiX, dpiY);
+                this.FillRectangle(g, 0, bearer + barHeight, width, bearer, unit, dpiX, dpiY);
             }
 
             double x = narrow * 10;
@@ -196,7 +196,7 @@ namespace JalvoRia.VBReport.BarCode
                 byte element = barCodePattern[i];
                 double w = (element == (byte)ElementType.WideBar || element == (byte)ElementType.WideSpace) ? wide : narrow;
                 if (element == (byte)ElementType.Bar || element == (byte)ElementType.WideBar)
-                    this.FillRectangle(g, x, bearer, w, foy, unit, dpiX, dpiY);
+                    this.FillRectangle(g, x, bearer, w, barHeight, unit, dpiX, dpiY);
                 x += w;
             }
 
@@ -206,7 +206,7 @@ namespace JalvoRia.VBReport.BarCode
                 double charHeight = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, this.charHeight, dpiY);
                 int fontSize = (int)ConvertUnits.InternalConvertUnit(Unit.Millimeter, Unit.Pixel, this.charHeight, dpiY);
                 double sx = (width - barCodeString.Length * charHeight * 0.55) / 2;
-                this.DrawString(g, sx, bearer * 2 + foy, barCodeString, barCodeString.Length, unit, dpiX, dpiY, fontSize);
+                this.DrawString(g, sx, bearer * 2 + barHeight, barCodeString, barCodeString.Length, unit, dpiX, dpiY, fontSize);
             }
         }
 

@@ -151,12 +151,12 @@ namespace JalvoRia.VBReport.BarCode
             double w = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, 0.33 * barCodeProp.Zoom / 100d, dpiX);
             if (unit == Unit.Pixel && (int)w == 0)
                 w = 1;
-            double foy = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit,
+            double barHeight = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit,
                 barCodeProp.BarHeight != 0d ? barCodeProp.InternalBarHeight : (22.86 * barCodeProp.Zoom / 100d), dpiY);
             double charHeight = ConvertUnits.InternalConvertUnit(Unit.Millimeter, unit, this.charHeight, dpiY);
             // Guard bars run down into the caption by half its height unless FlatHeight is set.
-            double longFoy = (barCodeProp.ShowMessage && !barCodeProp.FlatHeight) ? foy + charHeight / 2 : foy;
-            DrawModules(g, w, foy, longFoy, unit, dpiX, dpiY);
+            double longBarHeight = (barCodeProp.ShowMessage && !barCodeProp.FlatHeight) ? barHeight + charHeight / 2 : barHeight;
+            DrawModules(g, w, barHeight, longBarHeight, unit, dpiX, dpiY);
 
             if (barCodeProp.ShowMessage)
             {
@@ -166,7 +166,7 @@ namespace JalvoRia.VBReport.BarCode
                     // Each digit is centred under its 7-module slot; a digit is about half as wide
                     // as it is high.
                     double x = (captionModules[i] + 3.5) * w - charHeight / 4;
-                    this.DrawString(g, x, foy, barCodeString.Substring(i, 1), 1, unit, dpiX, dpiY, fontSize);
+                    this.DrawString(g, x, barHeight, barCodeString.Substring(i, 1), 1, unit, dpiX, dpiY, fontSize);
                 }
             }
         }

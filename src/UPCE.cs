@@ -29,23 +29,22 @@ namespace JalvoRia.VBReport.BarCode
         /// </summary>
         protected override char CheckDigit(string data)
         {
-            string d = data;
             string upca;
-            switch (d[6])
+            switch (data[6])
             {
                 case '0':
                 case '1':
                 case '2':
-                    upca = d.Substring(0, 3) + d[6] + "0000" + d.Substring(3, 3);
+                    upca = data.Substring(0, 3) + data[6] + "0000" + data.Substring(3, 3);
                     break;
                 case '3':
-                    upca = d.Substring(0, 4) + "00000" + d.Substring(4, 2);
+                    upca = data.Substring(0, 4) + "00000" + data.Substring(4, 2);
                     break;
                 case '4':
-                    upca = d.Substring(0, 5) + "00000" + d[5];
+                    upca = data.Substring(0, 5) + "00000" + data[5];
                     break;
                 default:
-                    upca = d.Substring(0, 6) + "0000" + d[6];
+                    upca = data.Substring(0, 6) + "0000" + data[6];
                     break;
             }
             return Tools.Modulus10Weight3(upca);
